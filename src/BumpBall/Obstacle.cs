@@ -32,6 +32,9 @@ namespace BumpBall
         }
         void Start()
         {
+            // The level is tilted into place by now, so the swing runs around the world position.
+            startPos = transform.position;
+            startingTime = Time.time + delay;
         }
         void Update()
         {
@@ -116,6 +119,10 @@ namespace BumpBall
         public void SetMotionElements(int entryTime, int direction, int speed, int frictionOrPattern, int boomerang, int rotation)
         {
             Debug.Log("-----------SetMotionElements--------------------");
+            setDelay(entryTime);
+            setSpeedVector(speed, direction, 0);
+            setAngularVelocity(new Vector3(0, 0, rotation));
+            setBoomerangOrFriction(boomerang, frictionOrPattern);
         }
 
         /// <summary>
@@ -164,6 +171,7 @@ namespace BumpBall
         public void setDelay(float entryTime)
         {
             Debug.Log("------setDelay---------" + entryTime);
+            delay = entryTime;
         }
         public void setRotation(float rotation)
         {
@@ -176,6 +184,10 @@ namespace BumpBall
         }
         public void setBoomerangOrFriction(int boomerang, int frictionOrPattern)
         {
+            // A boomerang above 1 swings the obstacle back and forth at that rate.
+            bmrg = boomerang;
+            pattern = frictionOrPattern;
+            hasContinuousMotion = boomerang > 1;
         }
     }
 }

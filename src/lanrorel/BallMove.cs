@@ -252,7 +252,7 @@ namespace lanrorel
                             // it. Example: i = 10 is 5.25 s, 262.5 steps * 0.37 = 97.1 units past
                             // startFloat.
                             ting.GetComponent<RingMove>().SetTargetPos(
-                                curvySpline.GetExtrusionPoint(((0.25f + 0.5f * i1) / 0.02f * speed + startFloat) / curvySpline.Length, 0,
+                                curvySpline.GetExtrusionPoint(((0.25f + 0.5f * i1) / 0.02f * 0.37f + startFloat) / curvySpline.Length, 0,
                                     0) + ballOffset + 3 * Vector3.up,
                                 _Object.GetComponentInChildren<MeshRenderer>().material);
                         }

@@ -1,8 +1,6 @@
 using System;
-using PicaVoxel;
 using UnityEngine;
 using UnityEngine.UI;
-using VoxelGame;
 using Random = UnityEngine.Random;
 
 namespace lanrorel

@@ -48,12 +48,12 @@ namespace lanrorel
             }
             set
             {
+                PlayerPrefs.SetInt("JZGameCtrlCoin", value);
                 if (UIManager.Instance != null)
                 {
                     ((MainPanel) UIManager.Instance.GetPanel(PanelType.MainPanel)).UpdateDiamonds();
                 }
                 
-                PlayerPrefs.SetInt("JZGameCtrlCoin", value);
             }
         }
         
@@ -89,7 +89,7 @@ namespace lanrorel
         }
 
 
-        public void GameOver(bool iswin)
+        public void GameOver(bool iswin = false)
         {
             gameOverUI.Open(iswin);
         }

@@ -96,7 +96,7 @@ namespace lanrorel
         /// </summary>
         private void FixedUpdate()
         {
-            if ((ballMove.needRevive && JZGameCtrl.ins.currentGameMode == GameMode.qqtz) || JZGameCtrl.ins.currentGameMode != GameMode.qqtz)
+            if ((ballMove.needRevive && JZGameCtrl.ins.currentGameMode == GameMode.lanrorel) || JZGameCtrl.ins.currentGameMode != GameMode.lanrorel)
             {
                 if (!hasClickAD)
                 {
@@ -133,7 +133,7 @@ namespace lanrorel
             SoundControl.Instance.PlaySound("ButtonClick");
             Close(() =>
             {
-                if (JZGameCtrl.ins.currentGameMode == GameMode.qqtz)
+                if (JZGameCtrl.ins.currentGameMode == GameMode.lanrorel)
                 {
                     ballMove.Continue();
                 }
@@ -190,7 +190,7 @@ namespace lanrorel
                 SoundControl.Instance.PlaySound("ButtonClick");
                 Close(() =>
                 {
-                    if (JZGameCtrl.ins.currentGameMode == GameMode.qqtz)
+                    if (JZGameCtrl.ins.currentGameMode == GameMode.lanrorel)
                     {
                         ballMove.Continue();
                     }
@@ -255,7 +255,7 @@ namespace lanrorel
             SoundControl.Instance.PlaySound("ButtonClick");
             Close(() =>
             {
-                if (JZGameCtrl.ins.currentGameMode == GameMode.qqtz)
+                if (JZGameCtrl.ins.currentGameMode == GameMode.lanrorel)
                 {
                     ballMove.Continue();
                     ballMove.GameOver();

@@ -47,7 +47,7 @@ namespace lanrorel
             }
 
 
-            int index = PlayerPrefs.GetInt("currentCarId", 1);
+            int index = PlayerPrefs.GetInt("UsingSkin", 0) + 1;
             // Prefabs exist for ids 1 to 30 under Resources/Ball/Prefabs; a missing or
             // out-of-range saved id falls back to the nearest end.
             index = Mathf.Clamp(index, 1, 30);
@@ -60,7 +60,7 @@ namespace lanrorel
 
             // In JingDian mode the prefab's own material is replaced by the shared one tinted
             // matColor.
-            if (JZGameCtrl.ins.currentGameMode == GameMode.JingDian)
+            if (JZGameCtrl.ins.currentGameMode == GameMode.lanrorel)
             {
                 material.SetColor("_Color", matColor);
                 lastSkin.GetComponentInChildren<MeshRenderer>().material = material;

@@ -1,0 +1,6 @@
+/// <summary>
+/// The trigger passed to a UserDelegateFun.
+/// </summary>
+public class UserDelegateTriggle
+{
+}

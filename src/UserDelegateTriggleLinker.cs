@@ -1,0 +1,6 @@
+/// <summary>
+/// The trigger linker passed to a UserDelegateLinkerFun.
+/// </summary>
+public class UserDelegateTriggleLinker
+{
+}

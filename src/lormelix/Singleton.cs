@@ -1,0 +1,22 @@
+namespace lormelix
+{
+    /// <summary>
+    /// Plain (non-MonoBehaviour) singleton, created on first use.
+    /// </summary>
+    public class Singleton<T> where T : class, new()
+    {
+        private static T _instance;
+
+        public static T instance
+        {
+            get
+            {
+                if (_instance == null)
+                {
+                    _instance = new T();
+                }
+                return _instance;
+            }
+        }
+    }
+}

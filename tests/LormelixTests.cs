@@ -1,0 +1,350 @@
+using System;
+using System.IO;
+using System.Linq;
+using Example;
+using lormelix;
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The lormelix (解谜) mode, played through the hub scene.</summary>
+    public class LormelixTests
+    {
+        HubScene s;
+        Commands c;
+
+        /// <summary>Loads the scene, lets it start and enters the mode (its title open).</summary>
+        void Enter()
+        {
+            s = HubScene.Load();
+            c = new Commands(s, TextWriter.Null);
+            c.Run("wait 1.5");
+            c.Run("tap StartLormelixMode");
+            c.Run("wait 1");
+        }
+
+        /// <summary>Enters the mode and starts a round.</summary>
+        void Play()
+        {
+            Enter();
+            c.Run("tap SetGame");
+        }
+
+        static bool Open<T>() where T : UISingleton<T> { return UISingleton<T>.instance.gameObject.activeSelf; }
+
+        /// <summary>Clicks the button of that name on a panel (names repeat across panels).</summary>
+        static void Click(Component panel, string name)
+        {
+            panel.GetComponentsInChildren<Button>().First(b => b.name == name).onClick.Invoke();
+            Host.Frame();
+        }
+
+        [Fact]
+        public void Job15_RoundCountsDownToReviveThenLoss()
+        {
+            Enter();
+            Assert.True(Open<Title>());
+            Assert.Equal("(第 1 关)", s.lormelixCtrl.menuLevelText.text);
+            c.Run("tap SetGame");
+            Assert.True(Open<Game>());
+            Assert.False(Open<Title>());
+            Assert.True(s.lormelixCtrl.playerController.isStart);
+            Assert.Equal("关卡 1", s.lormelixCtrl.gameLevelText.text);
+
+            c.Run("wait 10.1");
+            Assert.True(s.reviveUI.gameObject.activeSelf);
+            Assert.False(s.lormelixCtrl.playerController.isStart);
+            c.Run("wait 6");
+            Assert.False(s.reviveUI.gameObject.activeSelf);
+            Assert.False(Open<Game>());
+            Assert.True(s.gameOverUI.gameObject.activeSelf);
+            Assert.True(s.gameOverUI.LevelFail.activeSelf);
+            Assert.Equal("+5", s.gameOverUI.getDiamind.text);
+            Assert.Equal(20f, lormelix.GameController.totalTime);
+        }
+
+        [Fact]
+        public void LevelComplete_AdvancesLevelFirst_ThenNextLevelSpawnsIt()
+        {
+            Play();
+            TJGsa.events.Clear();
+            c.Run("wait 2");
+            c.Run("hit LormelixPlayer Finish");
+            Assert.Equal(1, lormelix.GameController.LEVEL);
+            Assert.Equal("level1", TJGsa.events[0].id);
+            Assert.Equal("1", s.lormelixCtrl.endLevelText.text);
+            Assert.Equal(s.lormelixCtrl.playerController.playerMeshRenderer.material.color, s.lormelixCtrl.endBGImage.color);
+            Assert.All(s.lormelixCtrl.levelCompleteParticles, p => Assert.True(p.isPlaying));
+            Assert.False(Open<Game>());
+            Assert.True(s.gameOverUI.LevelPass.activeSelf);
+            Assert.True(s.gameOverUI.nextBtn.gameObject.activeSelf);
+            Assert.Equal(3f, lormelix.GameController.totalTime, 1);
+            c.Run("hit LormelixPlayer Finish");
+            Assert.Equal(1, lormelix.GameController.LEVEL);
+
+            // The mode's own NextLevel (Finish) replays at once on the next level.
+            var levels = s.lormelixCtrl.levelManager.transform;
+            s.lormelixCtrl.playerController.trailRenderer.positionCount = 9;
+            lormelix.UIManager.instance.Open<Finish>();
+            Click(Finish.instance, "NextLevel");
+            Assert.False(Open<Finish>());
+            Assert.True(Open<Game>());
+            Assert.Equal("关卡 2", s.lormelixCtrl.gameLevelText.text);
+            Assert.Equal(1, levels.childCount);
+            Assert.StartsWith("LormelixLevel2", levels.GetChild(0).name);
+            Assert.InRange(s.lormelixCtrl.playerController.trailRenderer.positionCount, 0, 1);
+            Assert.Equal(new Vector3(0, 18, -8), s.lormelixCtrl.levelManager.cameraController.transform.position);
+
+            // The list wraps: level index 3 of three prefabs is the first again.
+            lormelix.GameController.LEVEL = 3;
+            s.lormelixCtrl.levelManager.SpawnNextLevel();
+            Host.Frame();
+            Assert.StartsWith("LormelixLevel1", levels.GetChild(0).name);
+        }
+
+        [Fact]
+        public void LosePanel_SetGameAndEndToHome()
+        {
+            Play();
+            lormelix.UIManager.instance.Close<Game>();
+            lormelix.UIManager.instance.Open<Lose>();
+            Click(Lose.instance, "SetGame");
+            Assert.False(Open<Lose>());
+            Assert.True(Open<Game>());
+
+            lormelix.UIManager.instance.Open<Lose>();
+            TJGsa.events.Clear();
+            Click(Lose.instance, "EndToHome");
+            Assert.Equal("BackHome", TJGsa.events[0].id);
+            Assert.False(Open<Lose>());
+            Assert.False(Open<Game>());
+            Assert.True(Open<Title>());
+            Assert.True(s.lormelixCtrl.playerController.isMoving);
+            Assert.False(s.lormelixCtrl.playerController.isStart);
+            Assert.Equal(1, s.lormelixCtrl.levelManager.transform.childCount);
+        }
+
+        [Fact]
+        public void SoundSwitch_FollowsSavedVolume()
+        {
+            s = HubScene.Load();
+            c = new Commands(s, TextWriter.Null);
+            c.Run("wait 1.5");
+            PlayerPrefs.SetInt("Volume", 0);
+            c.Run("tap StartLormelixMode");
+            c.Run("wait 1");
+            Assert.Equal(0f, AudioListener.volume);
+            Assert.True(s.lormelixCtrl.soundOff.activeSelf);
+            Assert.False(s.lormelixCtrl.soundOn.activeSelf);
+
+            TJGsa.events.Clear();
+            c.Run("tap SoundSwitch");
+            Assert.Equal(1, SoundManger.Instance.volume);
+            Assert.Equal(1, PlayerPrefs.GetInt("Volume"));
+            Assert.Equal(1f, AudioListener.volume);
+            Assert.True(s.lormelixCtrl.soundOn.activeSelf);
+            c.Run("tap SoundSwitch");
+            Assert.Equal(0, PlayerPrefs.GetInt("Volume"));
+            Assert.Equal(0f, AudioListener.volume);
+            Assert.False(s.lormelixCtrl.soundOn.activeSelf);
+            Assert.Equal(new[] { "SoundOn", "SoundOff" }, TJGsa.events.Select(e => e.id));
+            Assert.Equal(2, s.lormelixCtrl.soundCount);
+
+            c.Run("tap SetGame");
+            Assert.Equal("Button", SoundManger.Instance.audioSource.lastPlayed.name);
+        }
+
+        [Fact]
+        public void FinishPanel_ResultsOffersCoinsSkinTrialAndBackToMain()
+        {
+            Play();
+            lormelix.GameController.gameTimes = 0;
+            UISingleton<Game>.instance.timeSlider.DOKill();
+            UISingleton<Game>.instance.timeSlider.value = 0.5f;
+            UISingleton<Game>.instance.currentCoinNum = 3;
+            lormelix.UIManager.instance.Close<Game>();
+            lormelix.UIManager.instance.Open<Finish>();
+            var f = Finish.instance;
+            Assert.Equal("3", f.totalCoin.text);
+            Assert.Equal("7  S", f.totalTime.text);
+            Assert.True(f.trySkinPanel.activeSelf);
+            Assert.True(f.rate.activeSelf);
+            Assert.True(PlayerPrefs.HasKey("PushTry"));
+
+            // Within five minutes neither offer shows again; the third finished round resets the count.
+            f.trySkinPanel.SetActive(false);
+            f.rate.SetActive(false);
+            lormelix.UIManager.instance.Close<Finish>();
+            lormelix.UIManager.instance.Open<Finish>();
+            Assert.False(f.trySkinPanel.activeSelf);
+            Assert.False(f.rate.activeSelf);
+            lormelix.UIManager.instance.Close<Finish>();
+            lormelix.UIManager.instance.Open<Finish>();
+            Assert.Equal(3, lormelix.GameController.gameTimes);
+            c.Run("wait 0.6");
+            Assert.Equal(0, lormelix.GameController.gameTimes);
+
+            var burst = f.coinEffect.GetComponent<ParticleSystem>();
+            Click(f, "FreeCoin");
+            Assert.Equal(0, lormelix.GameController.Coins);
+            Assert.False(burst.isPlaying);
+            TJAds.hasAd = true;
+            try { Click(f, "FreeCoin"); }
+            finally { TJAds.hasAd = false; }
+            Assert.Equal(100, lormelix.GameController.Coins);
+            Assert.True(burst.isPlaying);
+
+            // The player shows the current skin; a trial under five minutes old is kept, an older one
+            // falls back to skin 0.
+            var player = s.lormelixCtrl.playerController.gameObject;
+            var skins = s.lormelixCtrl.playerController.skinRoot.transform;
+            lormelix.GameController.CurrentSkin = 1;
+            player.SetActive(false);
+            player.SetActive(true);
+            Assert.Equal(new[] { false, true, false }, Enumerable.Range(0, 3).Select(i => skins.GetChild(i).gameObject.activeSelf));
+            PlayerPrefs.SetString("TrySkin_1", DateTime.Now.AddMinutes(-4).ToString());
+            Click(f, "CheckTrySkin");
+            Assert.Equal(1, lormelix.GameController.CurrentSkin);
+            PlayerPrefs.SetString("TrySkin_1", DateTime.Now.AddMinutes(-6).ToString());
+            Click(f, "CheckTrySkin");
+            Assert.Equal(0, lormelix.GameController.CurrentSkin);
+            Assert.False(PlayerPrefs.HasKey("TrySkin_1"));
+            Assert.Equal(new[] { true, false, false }, Enumerable.Range(0, 3).Select(i => skins.GetChild(i).gameObject.activeSelf));
+
+            Click(f, "BackToMain");
+            Assert.False(Open<Finish>());
+            Assert.True(Open<Title>());
+        }
+
+        [Fact]
+        public void Revive_CoinAndAdRefillTheCountdown()
+        {
+            Play();
+            lanrorel.JZGameCtrl.Coin = 15;
+            c.Run("wait 10.1");
+            c.Run("tap CoinContinue");
+            c.Run("wait 1");
+            var game = UISingleton<Game>.instance;
+            Assert.Equal(5, lanrorel.JZGameCtrl.Coin);
+            Assert.False(s.reviveUI.gameObject.activeSelf);
+            Assert.True(game.hasRevive);
+            Assert.True(s.lormelixCtrl.playerController.isStart);
+            Assert.InRange(game.timeSlider.value, 0.2f, 0.32f);
+            // The refilled third runs out without a second offer: the round is lost.
+            c.Run("wait 4.5");
+            Assert.False(s.reviveUI.gameObject.activeSelf);
+            Assert.False(Open<Game>());
+            Assert.True(s.gameOverUI.LevelFail.activeSelf);
+
+            Play();
+            TJAds.hasAd = true;
+            try
+            {
+                c.Run("wait 10.1");
+                c.Run("tap ADContinue");
+            }
+            finally { TJAds.hasAd = false; }
+            c.Run("wait 1");
+            game = UISingleton<Game>.instance;
+            Assert.False(s.reviveUI.gameObject.activeSelf);
+            Assert.True(game.hasRevive);
+            Assert.True(s.lormelixCtrl.playerController.isStart);
+            Assert.InRange(game.timeSlider.value, 0.85f, 0.97f);
+        }
+
+        [Fact]
+        public void GameOver_RestartNextLevelAndMainMenuReturnToTheMode()
+        {
+            Play();
+            c.Run("hit LormelixPlayer Finish");
+            c.Run("wait 1");
+            c.Run("tap NextLevel");
+            c.Run("wait 1");
+            Assert.False(s.gameOverUI.gameObject.activeSelf);
+            Assert.True(Open<Title>());
+            Assert.Equal("(第 2 关)", s.lormelixCtrl.menuLevelText.text);
+
+            c.Run("tap SetGame");
+            c.Run("wait 16.2");
+            c.Run("tap Restart");
+            c.Run("wait 1");
+            Assert.False(s.gameOverUI.gameObject.activeSelf);
+            Assert.True(Open<Title>());
+
+            c.Run("tap SetGame");
+            c.Run("wait 16.2");
+            c.Run("tap MainMenu");
+            c.Run("wait 1");
+            Assert.False(s.gameOverUI.gameObject.activeSelf);
+            Assert.False(Open<Title>());
+            Assert.False(Open<Game>());
+            Assert.True(s.titleUI.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void AdsTimeManager_CoolDowns()
+        {
+            s = HubScene.Load();
+            var ads = AdsTimeManager.instance;
+            Assert.True(ads.CdOver("Rate", 5));
+            ads.SetTimer("Rate");
+            Assert.False(ads.CdOver("Rate", 5));
+            Assert.False(ads.CdSecondOver("Rate", 30));
+            PlayerPrefs.SetString("Rate", DateTime.Now.AddSeconds(-40).ToString());
+            Assert.False(ads.CdOver("Rate", 5));
+            Assert.True(ads.CdSecondOver("Rate", 30));
+            Assert.False(PlayerPrefs.HasKey("Rate"));
+            PlayerPrefs.SetString("Rate", DateTime.Now.AddMinutes(-6).ToString());
+            Assert.True(ads.CdOver("Rate", 5));
+            Assert.False(PlayerPrefs.HasKey("Rate"));
+        }
+
+        [Fact]
+        public void CameraController_StepsFromClosestToFarthest()
+        {
+            Enter();
+            var cam = s.lormelixCtrl.levelManager.cameraController;
+            Assert.Equal(new Vector3(0, 16, -7), cam.transform.position);
+            cam.ConfigureCamera(1);
+            Assert.Equal(cam.closestPos, cam.transform.position);
+            cam.ConfigureCamera(16);
+            Assert.Equal(cam.farthestPos, cam.transform.position);
+        }
+
+        [Fact]
+        public void BackgroundManager_ShowsOneAtATime()
+        {
+            Enter();
+            var backs = s.lormelixCtrl.backgroundManager.transform;
+            for (int i = 0; i < 6; i++)
+            {
+                Assert.Single(backs.Cast<Transform>(), t => t.gameObject.activeSelf);
+                s.lormelixCtrl.backgroundManager.SetRandomBackground();
+            }
+        }
+
+        [Fact]
+        public void CoinData_FollowsCoinsAddedByTheGame()
+        {
+            Play();
+            var game = UISingleton<Game>.instance;
+            bool done = false;
+            game.AddCoin(5, () => done = true);
+            Assert.Equal("+ 5", game.addCoin.text);
+            Assert.True(game.addCoin.gameObject.activeSelf);
+            c.Run("wait 0.3");
+            Assert.Equal(0, lormelix.GameController.Coins);
+            c.Run("wait 0.3");
+            Assert.True(done);
+            Assert.False(game.addCoin.gameObject.activeSelf);
+            Assert.Equal(5, lormelix.GameController.Coins);
+            Assert.Equal("5", CoinData.instance.coinText.text);
+            lormelix.GameController.Coins = 42;
+            Host.Frame();
+            Assert.Equal("42", CoinData.instance.coinText.text);
+        }
+    }
+}
