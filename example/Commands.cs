@@ -86,12 +86,14 @@ namespace Example
 
         /// <summary>
         /// B's collider touches A: A (and B, when A has a collider) gets OnTriggerEnter when B's collider is a
-        /// trigger, else OnCollisionEnter. Of several objects named B, the one nearest to A is touched.
+        /// trigger, else OnCollisionEnter. B is a name or a tag; of several such objects the nearest to A is
+        /// touched.
         /// </summary>
         void Hit(string a, string b)
         {
             var first = Find<Transform>(a).gameObject;
-            var other = Active<Collider>(b).Where(c => c.enabled)
+            var other = SceneManager.GetActiveScene().GetRootGameObjects().SelectMany(r => r.GetComponentsInChildren<Collider>())
+                .Where(c => c.enabled && (c.name == b || c.CompareTag(b)))
                 .OrderBy(c => Vector3.Distance(c.transform.position, first.transform.position)).FirstOrDefault();
             if (other == null) throw new ArgumentException("no active collider " + b);
             var mine = first.GetComponent<Collider>();
@@ -114,17 +116,23 @@ namespace Example
             return found;
         }
 
+        /// <summary>The active objects of that name; "NAME#n" keeps only the n-th of them (from 1).</summary>
         IEnumerable<T> Active<T>(string name)
         {
-            return SceneManager.GetActiveScene().GetRootGameObjects().SelectMany(r => r.GetComponentsInChildren<T>())
+            int hash = name.LastIndexOf('#'), n = hash > 0 ? int.Parse(name.Substring(hash + 1)) : 0;
+            if (hash > 0) name = name.Substring(0, hash);
+            var found = SceneManager.GetActiveScene().GetRootGameObjects().SelectMany(r => r.GetComponentsInChildren<T>())
                 .Where(c => ((Component)(object)c).name == name);
+            return n > 0 ? found.Skip(n - 1).Take(1) : found;
         }
 
         void PrintChanges()
         {
             var now = Screen();
-            foreach (var l in screen.Except(now)) output.WriteLine("  - " + l);
-            foreach (var l in now.Except(screen)) output.WriteLine("  + " + l);
+            var gone = new List<string>(screen);
+            var shown = now.Where(l => !gone.Remove(l)).ToList();
+            foreach (var l in gone) output.WriteLine("  - " + l);
+            foreach (var l in shown) output.WriteLine("  + " + l);
             screen = now;
         }
 

@@ -1,7 +1,4 @@
 using System;
-using System.IO;
-using System.Linq;
-using Example;
 using lanrorel;
 using UnityEngine;
 using Xunit;
@@ -9,43 +6,16 @@ using Xunit;
 namespace Tests
 {
     /// <summary>The ball mode (lanrorel): a round, its revive, its colours, its game-over buttons and rules.</summary>
-    public class BallTests : IDisposable
+    public class BallTests : GameTest
     {
-        readonly StringWriter log = new StringWriter();
-        readonly TextWriter console = Console.Out;
-        HubScene s;
-        Commands c;
-
-        public BallTests()
-        {
-            Console.SetOut(log);
-            TJApp.channel = "";
-            TJAds.hasAd = false;
-        }
-
-        public void Dispose()
-        {
-            Console.SetOut(console);
-            TJApp.channel = "";
-        }
-
         /// <summary>Loads the scene, runs setup before the first frame, lets it start and taps StartBall.</summary>
         void Start(Action setup = null)
         {
-            s = HubScene.Load();
-            setup?.Invoke();
-            c = new Commands(s, log);
-            Run("wait 1.5", "tap StartBall", "wait 1");
-        }
-
-        void Run(params string[] lines)
-        {
-            foreach (var l in lines) c.Run(l);
+            Play(setup);
+            Run("tap StartBall", "wait 1");
         }
 
         bool Shown(string line) => c.Screen().Contains(line);
-
-        static bool Active(Component x) => x.gameObject.activeInHierarchy;
 
         float BallZ => s.ballMove.transform.position.z;
 

@@ -1,8 +1,6 @@
 using System;
-using System.IO;
 using System.Linq;
 using BumpBall;
-using Example;
 using lanrorel;
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,47 +9,17 @@ using Xunit;
 namespace Tests
 {
     /// <summary>The cqpz (BumpBall) mode: its round, level texts, obstacle motion, panels, game data and the hub's cqpz branches.</summary>
-    public class CqpzTests : IDisposable
+    public class CqpzTests : GameTest
     {
-        readonly StringWriter log = new StringWriter();
-        readonly TextWriter console = Console.Out;
-        HubScene s;
-        Commands c;
-
-        public CqpzTests()
-        {
-            Console.SetOut(log);
-            ResetSdk();
-        }
-
-        public void Dispose()
-        {
-            Console.SetOut(console);
-            ResetSdk();
-        }
-
-        static void ResetSdk()
-        {
-            TJApp.channel = "";
-            TJAds.hasAd = false;
-            TJIap.paid = false;
-            TJCfg.adOpen = false;
-            TJGsa.events.Clear();
-        }
-
         /// <summary>Loads the scene with a saved cqpz level (0-based) and coins, then opens the mode.</summary>
-        void Play(int level = 0, int coins = 0)
+        void Enter(int level = 0, int coins = 0)
         {
-            s = HubScene.Load();
-            PlayerPrefs.SetInt("CurLevel", level);
-            PlayerPrefs.SetInt("GoldCoin", coins);
-            c = new Commands(s, log);
-            Run("wait 1.5", "tap StartCQPZMode", "wait 1");
-        }
-
-        void Run(params string[] lines)
-        {
-            foreach (var l in lines) c.Run(l);
+            Play(() =>
+            {
+                PlayerPrefs.SetInt("CurLevel", level);
+                PlayerPrefs.SetInt("GoldCoin", coins);
+            });
+            Run("tap StartCQPZMode", "wait 1");
         }
 
         bool Shown(string name) => s.cqpz.FindChild(name).activeInHierarchy;
@@ -72,9 +40,9 @@ namespace Tests
         static string Round(Vector3 v) => v.x.ToString("0.00") + "," + v.z.ToString("0.00");
 
         [Fact]
-        public void RoundFromStartPanelToTheNextLevel()
+        public void Job16_RoundFromStartPanelToTheNextLevel()
         {
-            Play(coins: 7);
+            Enter(coins: 7);
             JZGameCtrl.Coin = 10;
             Assert.True(Shown("StartPanel"));
             Assert.Equal("7", Text("StartPanelGoldCoinText"));
@@ -112,7 +80,7 @@ namespace Tests
         public void LevelTextsBuildBothFormatsWithMergedCells()
         {
             // Level 1, "v1" cells: enemies take the round's scheme colour, friends the yellow of slot 10.
-            Play();
+            Enter();
             var mats = s.cqpzLevel.materials;
             var obs = Obstacles;
             Assert.Equal(13, obs.Length);
@@ -129,7 +97,7 @@ namespace Tests
             Assert.All(merged, o => Assert.Equal(Vector3.one, o.transform.localScale));
 
             // Level 2, the older row format: materials 0 (friend) and 1 (enemy), scale "AxBxC", rotation.
-            Play(level: 1);
+            Enter(level: 1);
             mats = s.cqpzLevel.materials;
             obs = Obstacles;
             Assert.Equal(12, obs.Length);
@@ -141,7 +109,7 @@ namespace Tests
             Assert.Equal("-2.86,-6.79", Round(wide.transform.position));
 
             // Level 3: a non-uniform sphere becomes prefab 13; a 3×3 merged cell gives 8 pieces.
-            Play(level: 2);
+            Enter(level: 2);
             obs = Obstacles;
             Assert.Equal(21, obs.Length);
             Assert.Equal(2, obs.Count(o => o.transform.parent.name == "Obstacle13(Clone)"));
@@ -169,7 +137,7 @@ namespace Tests
         public void MovingObstaclesSwingAroundTheirCell()
         {
             // Level 1: "@0|0|0|10|0|2|…": speed 10 along x (0.83 units), boomerang 2, line pattern 0.
-            Play();
+            Enter();
             var still = Obstacles.Where(o => o.j != 3).ToArray();
             var before = still.Select(o => o.transform.position).ToArray();
             var m = Swing(new[] { Obstacles.Single(o => o.j == 3) })[0];
@@ -180,10 +148,10 @@ namespace Tests
 
             // Level 2, older format "@0@0@10@0@2@0" through SetMotionElements; level 3, pattern 2 after an
             // entry time of 1 s at speed 15 (1.245 units) around column 3 (x -1.43).
-            Play(level: 1);
+            Enter(level: 1);
             m = Swing(new[] { Obstacles.Single(o => o.j == 3) })[0];
             Assert.InRange(m.max - m.min, 1.62f, 1.68f);
-            Play(level: 2);
+            Enter(level: 2);
             m = Swing(new[] { Obstacles.Single(o => o.i == 3 && o.j == 3) })[0];
             Assert.InRange(m.min, -2.68f, -2.66f);
             Assert.InRange(m.max, -0.2f, -0.18f);
@@ -193,7 +161,7 @@ namespace Tests
         [Fact]
         public void GiftPanelCodesPayOncePerPrefix()
         {
-            Play();
+            Enter();
             Run("tap ExchangeBtn", "wait 0.5");
             Assert.True(Shown("GiftPanel"));
             string Redeem(string code)
@@ -216,7 +184,7 @@ namespace Tests
         [Fact]
         public void RatePanelPaysAPendingRewardOnce()
         {
-            Play();
+            Enter();
             PlayerPrefs.SetInt("HasCommit", 1);
             var rate = s.cqpz.FindChild("RatePanel");
             rate.SetActive(true);
@@ -238,7 +206,7 @@ namespace Tests
         [Fact]
         public void SkinShopBrowsesBuysAndSelects()
         {
-            Play(coins: 50);
+            Enter(coins: 50);
             var skins = PlayerSkinManage.mInstance.skins;
             int ShownSkin() => Array.FindIndex(skins, k => k.activeSelf);
             Run("tap ShopEnterBtn", "wait 0.5");
@@ -284,7 +252,7 @@ namespace Tests
         [Fact]
         public void GameDataAndSoundSwitchRules()
         {
-            Play();
+            Enter();
             Assert.False(GameDataManage.CheckHasSkin(2));
             GameDataManage.SetCurrentSelectSkin(2);
             Assert.Equal(0, GameDataManage.GetCurrentSelectSkin());
@@ -305,7 +273,7 @@ namespace Tests
         [Fact]
         public void GameReviePanelCountsDownRevivesForCoinsOrRestarts()
         {
-            Play(coins: 60);
+            Enter(coins: 60);
             Run("tap StartPanel");
             var panel = s.cqpz.FindChild("GameReviePanel");
             panel.SetActive(true);
@@ -343,7 +311,7 @@ namespace Tests
         [Fact]
         public void PassAllLevelPanelReplaysOrResetsTheLevels()
         {
-            Play(level: 2);
+            Enter(level: 2);
             var panel = s.cqpz.FindChild("PassAllLevelPanel");
             panel.SetActive(true);
             Run("wait 0.1", "tap PlayAgain");
@@ -362,7 +330,7 @@ namespace Tests
         public void HubReviveAndGameOverButtonsInCqpz()
         {
             // A lost round (revive timed out): Restart rebuilds the same level.
-            Play();
+            Enter();
             Run("tap StartPanel", "wait 0.5");
             Touch(Enemy);
             Assert.True(s.reviveUI.gameObject.activeSelf);

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using Example;
 using lanrorel;
@@ -9,50 +8,8 @@ using Xunit;
 namespace Tests
 {
     /// <summary>The hub: start, title, game over rewards, panels of the title, HuaWeiPay, Curtains.</summary>
-    public class HubTests : IDisposable
+    public class HubTests : GameTest
     {
-        readonly StringWriter log = new StringWriter();
-        readonly TextWriter console = Console.Out;
-        HubScene s;
-        Commands c;
-
-        public HubTests()
-        {
-            Console.SetOut(log);
-            ResetSdk();
-        }
-
-        public void Dispose()
-        {
-            Console.SetOut(console);
-            ResetSdk();
-        }
-
-        static void ResetSdk()
-        {
-            TJApp.channel = "";
-            TJAds.hasAd = false;
-            TJIap.paid = false;
-            TJCfg.adOpen = false;
-            TJGsa.events.Clear();
-        }
-
-        /// <summary>Loads the scene, runs setup before the first frame, then lets it start.</summary>
-        void Play(Action setup = null)
-        {
-            s = HubScene.Load();
-            setup?.Invoke();
-            c = new Commands(s, log);
-            Run("wait 1.5");
-        }
-
-        void Run(params string[] lines)
-        {
-            foreach (var l in lines) c.Run(l);
-        }
-
-        static bool Active(Component x) => x.gameObject.activeInHierarchy;
-
         bool Day(int day, string part) => s.signInPanel.gameObject.FindChild(day.ToString()).FindChild(part).activeSelf;
 
         bool Shown(string button) => s.signInPanel.gameObject.FindChild(button).activeSelf;
@@ -150,16 +107,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job7_RedeemCodePaysAndClosesThePanel()
-        {
-            Play();
-            Redeem("AJZTQ2024");
-            Assert.Equal(100, JZGameCtrl.Coin);
-            Assert.False(Active(s.reedomUI));
-        }
-
-        [Fact]
-        public void ReedomUI_WrongEmptyUsedTwiceAndEachCode()
+        public void Job7_RedeemCodesPayOnceEachAndWrongOrEmptyCodesShowTheTip()
         {
             Play();
             Assert.Equal("兑换码错误!!!", Redeem("HELLO"));
@@ -169,6 +117,7 @@ namespace Tests
             Assert.True(Active(s.reedomUI));
             Redeem("AJZTQ1");
             Assert.Equal(100, JZGameCtrl.Coin);
+            Assert.False(Active(s.reedomUI));
             Assert.Equal("同种类型的兑换码只能使用一次哦～", Redeem("AJZTQ2"));
             Assert.Equal(100, JZGameCtrl.Coin);
             Redeem("BJZTQ7");
@@ -364,18 +313,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job19_CurtainsMeshFollowsItsPointBodies()
-        {
-            Play();
-            var mesh = s.curtains.GetComponent<MeshFilter>().mesh;
-            Assert.Equal(121, mesh.vertices.Length);
-            s.curtains.transform.Find("12").localPosition = new Vector3(1, 2, 3);
-            Run("wait 0.05");
-            Assert.Equal(new Vector3(1, 2, 3), mesh.vertices[12]);
-        }
-
-        [Fact]
-        public void Curtains_GridOfDensity()
+        public void Job19_CurtainsBuildsItsGridAndFollowsItsPointBodies()
         {
             Play(() => s.curtains.Density = 4);
             var mesh = s.curtains.GetComponent<MeshFilter>().mesh;
@@ -386,10 +324,13 @@ namespace Tests
             Assert.Equal(new Vector3(3.3f, 5.77f, 0), mesh.vertices[24]);
             Assert.Equal(new Vector2(1, 1), mesh.uv[24]);
             Assert.Equal(new Vector2(0.25f, 0), mesh.uv[1]);
+            s.curtains.transform.Find("12").localPosition = new Vector3(1, 2, 3);
+            Run("wait 0.05");
+            Assert.Equal(new Vector3(1, 2, 3), mesh.vertices[12]);
         }
 
         [Fact]
-        public void Job20_VarParamDataStoresValuesByName()
+        public void Job20_VarParamDataStoresValuesByNameWithDefaultsAndOverwrites()
         {
             var data = new VarParamData();
             data.SetColor("c", Color.red);
@@ -400,12 +341,8 @@ namespace Tests
             Assert.Equal(new Color(1, 2, 3, 4), data.GetVector("v"));
             Assert.Equal(1.5f, data.GetFloat("f"));
             Assert.Equal(7, data.GetInt("i"));
-        }
 
-        [Fact]
-        public void VarParamData_DefaultsAndOverwrites()
-        {
-            var data = new VarParamData();
+            // Unknown names give defaults; a name keeps its last value, whatever type it held.
             Assert.Equal(Color.black, data.GetColor("x"));
             Assert.Equal(new Color(0, 0, 0, 0), data.GetVector("x"));
             Assert.Equal(0f, data.GetFloat("x"));

@@ -1,7 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using Example;
 using lormelix;
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,23 +9,17 @@ using Xunit;
 namespace Tests
 {
     /// <summary>The lormelix (解谜) mode, played through the hub scene.</summary>
-    public class LormelixTests
+    public class LormelixTests : GameTest
     {
-        HubScene s;
-        Commands c;
-
         /// <summary>Loads the scene, lets it start and enters the mode (its title open).</summary>
         void Enter()
         {
-            s = HubScene.Load();
-            c = new Commands(s, TextWriter.Null);
-            c.Run("wait 1.5");
-            c.Run("tap StartLormelixMode");
-            c.Run("wait 1");
+            Play();
+            Run("tap StartLormelixMode", "wait 1");
         }
 
         /// <summary>Enters the mode and starts a round.</summary>
-        void Play()
+        void StartRound()
         {
             Enter();
             c.Run("tap SetGame");
@@ -69,7 +61,7 @@ namespace Tests
         [Fact]
         public void LevelComplete_AdvancesLevelFirst_ThenNextLevelSpawnsIt()
         {
-            Play();
+            StartRound();
             TJGsa.events.Clear();
             c.Run("wait 2");
             c.Run("hit LormelixPlayer Finish");
@@ -108,7 +100,7 @@ namespace Tests
         [Fact]
         public void LosePanel_SetGameAndEndToHome()
         {
-            Play();
+            StartRound();
             lormelix.UIManager.instance.Close<Game>();
             lormelix.UIManager.instance.Open<Lose>();
             Click(Lose.instance, "SetGame");
@@ -130,12 +122,8 @@ namespace Tests
         [Fact]
         public void SoundSwitch_FollowsSavedVolume()
         {
-            s = HubScene.Load();
-            c = new Commands(s, TextWriter.Null);
-            c.Run("wait 1.5");
-            PlayerPrefs.SetInt("Volume", 0);
-            c.Run("tap StartLormelixMode");
-            c.Run("wait 1");
+            Play(() => PlayerPrefs.SetInt("Volume", 0));
+            Run("tap StartLormelixMode", "wait 1");
             Assert.Equal(0f, AudioListener.volume);
             Assert.True(s.lormelixCtrl.soundOff.activeSelf);
             Assert.False(s.lormelixCtrl.soundOn.activeSelf);
@@ -160,7 +148,7 @@ namespace Tests
         [Fact]
         public void FinishPanel_ResultsOffersCoinsSkinTrialAndBackToMain()
         {
-            Play();
+            StartRound();
             lormelix.GameController.gameTimes = 0;
             UISingleton<Game>.instance.timeSlider.DOKill();
             UISingleton<Game>.instance.timeSlider.value = 0.5f;
@@ -192,8 +180,8 @@ namespace Tests
             Assert.Equal(0, lormelix.GameController.Coins);
             Assert.False(burst.isPlaying);
             TJAds.hasAd = true;
-            try { Click(f, "FreeCoin"); }
-            finally { TJAds.hasAd = false; }
+            Click(f, "FreeCoin");
+            TJAds.hasAd = false;
             Assert.Equal(100, lormelix.GameController.Coins);
             Assert.True(burst.isPlaying);
 
@@ -222,7 +210,7 @@ namespace Tests
         [Fact]
         public void Revive_CoinAndAdRefillTheCountdown()
         {
-            Play();
+            StartRound();
             lanrorel.JZGameCtrl.Coin = 15;
             c.Run("wait 10.1");
             c.Run("tap CoinContinue");
@@ -239,14 +227,10 @@ namespace Tests
             Assert.False(Open<Game>());
             Assert.True(s.gameOverUI.LevelFail.activeSelf);
 
-            Play();
+            StartRound();
             TJAds.hasAd = true;
-            try
-            {
-                c.Run("wait 10.1");
-                c.Run("tap ADContinue");
-            }
-            finally { TJAds.hasAd = false; }
+            Run("wait 10.1", "tap ADContinue");
+            TJAds.hasAd = false;
             c.Run("wait 1");
             game = UISingleton<Game>.instance;
             Assert.False(s.reviveUI.gameObject.activeSelf);
@@ -258,7 +242,7 @@ namespace Tests
         [Fact]
         public void GameOver_RestartNextLevelAndMainMenuReturnToTheMode()
         {
-            Play();
+            StartRound();
             c.Run("hit LormelixPlayer Finish");
             c.Run("wait 1");
             c.Run("tap NextLevel");
@@ -287,7 +271,7 @@ namespace Tests
         [Fact]
         public void AdsTimeManager_CoolDowns()
         {
-            s = HubScene.Load();
+            Play();
             var ads = AdsTimeManager.instance;
             Assert.True(ads.CdOver("Rate", 5));
             ads.SetTimer("Rate");
@@ -329,7 +313,7 @@ namespace Tests
         [Fact]
         public void CoinData_FollowsCoinsAddedByTheGame()
         {
-            Play();
+            StartRound();
             var game = UISingleton<Game>.instance;
             bool done = false;
             game.AddCoin(5, () => done = true);

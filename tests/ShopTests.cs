@@ -1,6 +1,4 @@
 using System;
-using System.IO;
-using Example;
 using lanrorel;
 using UnityEngine;
 using Xunit;
@@ -9,40 +7,9 @@ using T = lanrorel.TaskPanel.Task.TaskType;
 namespace Tests
 {
     /// <summary>The skin shop (JZShopPanel, ShowModle, SkinItem) and the daily tasks (TaskPanel, TaskItem).</summary>
-    public class ShopTests : IDisposable
+    public class ShopTests : GameTest
     {
-        readonly StringWriter log = new StringWriter();
-        readonly TextWriter console = Console.Out;
-        HubScene s;
-        Commands c;
-
-        public ShopTests()
-        {
-            Console.SetOut(log);
-            TJAds.hasAd = false;
-            TJIap.paid = false;
-        }
-
-        public void Dispose()
-        {
-            Console.SetOut(console);
-            TJAds.hasAd = false;
-        }
-
         static string Today => DateTime.Now.ToString("yyyyMMdd");
-
-        void Play(Action setup = null)
-        {
-            s = HubScene.Load();
-            setup?.Invoke();
-            c = new Commands(s, log);
-            Run("wait 1.5");
-        }
-
-        void Run(params string[] lines)
-        {
-            foreach (var l in lines) c.Run(l);
-        }
 
         SkinItem Item(int i) => s.shopPanel.itemInfos[i];
 

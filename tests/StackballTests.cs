@@ -1,7 +1,4 @@
-using System;
-using System.IO;
 using System.Linq;
-using Example;
 using lanrorel;
 using UnityEngine;
 using Xunit;
@@ -9,30 +6,12 @@ using Xunit;
 namespace Tests
 {
     /// <summary>The stackball mode as the hub runs it: GameChangeManager, BallProject.GameController, Ads.</summary>
-    public class StackballTests : IDisposable
+    public class StackballTests : GameTest
     {
-        readonly StringWriter log = new StringWriter();
-        readonly TextWriter console = Console.Out;
-        HubScene s;
-        Commands c;
-
         public StackballTests()
         {
-            Console.SetOut(log);
-            s = HubScene.Load();
-            BallProject.GameController.CurrentLevelIndex = 2;
-            c = new Commands(s, log);
-            Run("wait 1.5", "tap StartStuckBallMode", "wait 0.5");
-        }
-
-        public void Dispose()
-        {
-            Console.SetOut(console);
-        }
-
-        void Run(params string[] lines)
-        {
-            foreach (var l in lines) c.Run(l);
+            Play(() => BallProject.GameController.CurrentLevelIndex = 2);
+            Run("tap StartStuckBallMode", "wait 0.5");
         }
 
         GameObject[] Levels() => s.stackball.GetComponentsInChildren<Transform>(true)

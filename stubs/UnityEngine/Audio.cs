@@ -18,7 +18,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
-        public bool mute;
         public bool loop;
         [NonSerialized] public bool isPlaying;
         /// <summary>The clip played last, by Play or PlayOneShot.</summary>

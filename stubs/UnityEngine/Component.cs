@@ -50,8 +50,6 @@ namespace UnityEngine
     {
         public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
 
-        public void StopAllCoroutines() { Host.StopCoroutines(this); }
-
         /// <summary>Calls the method of that name after time seconds of game time.</summary>
         public void Invoke(string methodName, float time) { Host.Invoke(this, methodName, time); }
     }

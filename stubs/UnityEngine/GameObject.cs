@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: lets the game's scripts run outside Unity; not Unity.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {

@@ -74,8 +74,6 @@ namespace UnityEngine
                 if (go.transform.parent == null && go.activeInHierarchy) Propagate(go, true);
         }
 
-        public static void SetProductName(string name) { Application.productName = name; }
-
         /// <summary>An asset that Resources.Load returns for that path (prefabs have no files here).</summary>
         public static void AddResource(string path, Object asset) { Resources.assets[path] = asset; }
 

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: lets the game's scripts run outside Unity; not Unity. Physics is not
 // simulated: the host delivers contacts as OnTriggerEnter / OnCollisionEnter messages.
-using System;
 
 namespace UnityEngine
 {
@@ -10,7 +9,6 @@ namespace UnityEngine
         public Vector3 angularVelocity;
         public float mass = 1f;
         public bool useGravity = true;
-        public bool isKinematic;
 
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 

@@ -35,7 +35,7 @@ namespace UnityEngine
     public class Material : Object
     {
         readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
-        public Shader shader;
+        Shader shader;
 
         public Material(Shader shader) { this.shader = shader; name = shader == null ? "" : shader.name; }
 

@@ -39,9 +39,6 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-        public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
     }
 
     public static class Random
@@ -123,7 +120,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Host.log?.WriteLine(message); }
-        public static void LogWarning(object message) { Host.log?.WriteLine(message); }
 
         public static void LogError(object message)
         {

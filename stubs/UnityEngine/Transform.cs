@@ -23,7 +23,6 @@ namespace UnityEngine
             localPositionRaw = t.localPositionRaw;
             localRotationRaw = t.localRotationRaw;
             localScaleRaw = t.localScaleRaw;
-            if (this is RectTransform r) r.sizeDelta = ((RectTransform)t).sizeDelta;
         }
 
         public Vector3 localPosition { get { return localPositionRaw; } set { localPositionRaw = value; } }
@@ -122,15 +121,6 @@ namespace UnityEngine
 
         public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle)); }
 
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            var q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
-        }
-
-        public void Translate(Vector3 translation) { position += rotation * translation; }
-
         public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
 
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)
@@ -147,8 +137,6 @@ namespace UnityEngine
     /// <summary>UI transform: anchoredPosition is the local x and y (anchors are not modelled).</summary>
     public sealed class RectTransform : Transform
     {
-        public Vector2 sizeDelta;
-
         public Vector2 anchoredPosition
         {
             get { return localPosition; }

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine's UI: lets the game's scripts run outside Unity; not Unity. Nothing is
 // drawn: each element holds what it would show.
-using System;
 using UnityEngine.Events;
 
 namespace UnityEngine
