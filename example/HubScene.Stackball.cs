@@ -21,16 +21,24 @@ namespace Example
             ctrl.stackballMode = stackball;
             mainGame = Obj("MainGame", null);
 
+            // A stack of blank platforms: the third is black ("Enemy"), the last is the base ("Finish").
             var level = Obj("StackLevel", assets);
-            for (int i = 0; i < 5; i++) Obj("Platform" + i, level).transform.localPosition = new Vector3(0, -i, 0);
+            for (int i = 0; i < 5; i++)
+            {
+                var platform = Obj<Collider>("Platform" + i, level);
+                platform.transform.localPosition = new Vector3(0, -i, 0);
+                platform.tag = i == 2 ? "Enemy" : i == 4 ? "Finish" : "Untagged";
+            }
 
             gameChangeManager = Obj<GameChangeManager>("GameChangeManager", null);
             gameChangeManager.MainGameObj = mainGame;
             gameChangeManager.levelPrefab = level;
             gameChangeManager.levelRoot = stackball.transform;
 
+            // The ball's body: its contacts reach the controller.
             stackballCtrl = Obj<BallProject.GameController>("StackballController", stackball);
-            stackballCtrl.player = Obj("StackBall", stackball);
+            stackballCtrl.gameObject.AddComponent<Rigidbody>();
+            stackballCtrl.player = Obj<Collider>("StackBall", stackballCtrl.gameObject).gameObject;
             Obj<Ads>("Ads", null);
         }
     }

@@ -184,9 +184,7 @@ namespace Tests
         {
             TJApp.channel = channel;
             Play(() => PlayerPrefs.SetInt("JZGameCtrlCoin", coins));
-            Run("tap StartStuckBallMode", "wait 0.3");
-            s.ctrl.OpenRevive();
-            Run("wait 0.7");
+            Run("tap StartStuckBallMode", "wait 0.3", "hit StackballController Enemy", "wait 0.7");
         }
 
         [Fact]

@@ -26,8 +26,11 @@ namespace Tests
             Assert.Equal("Level3", first.name);
             Assert.Equal(5, first.transform.childCount);
 
-            // Running out the revive countdown ends the round; the screen shows the level.
-            s.ctrl.OpenRevive();
+            // The black platform breaks the ball; running out the revive countdown ends the round and the
+            // screen shows the level.
+            Run("hit StackballController Enemy");
+            Assert.False(s.stackballCtrl.player.activeSelf);
+            Assert.True(s.reviveUI.gameObject.activeSelf);
             Run("wait 6");
             Assert.True(s.gameOverUI.gameObject.activeSelf);
             Assert.Equal("3", s.gameOverUI.levelText.text);
@@ -36,11 +39,14 @@ namespace Tests
             Assert.NotSame(first, second);
             Assert.True(first == null);
 
-            s.ctrl.GameOver(true);
+            // The base passes the level: the screen shows the next one, which NextLevel builds.
+            Run("hit StackballController Finish", "wait 1");
+            Assert.Equal("4", s.gameOverUI.levelText.text);
             Run("tap NextLevel", "wait 1");
-            Assert.NotSame(second, Levels().Single());
+            Assert.Equal("Level4", Levels().Single().name);
+            Assert.True(s.stackballCtrl.player.activeSelf);
 
-            s.ctrl.GameOver(false);
+            Run("hit StackballController Enemy", "wait 6");
             MrAdManager.Instance.bannerShown = true;
             Run("tap MainMenu", "wait 1");
             Assert.Empty(Levels());
@@ -58,9 +64,7 @@ namespace Tests
         public void CoinReviveBringsTheBallBack()
         {
             JZGameCtrl.Coin = 25;
-            s.stackballCtrl.player.SetActive(false);
-            s.ctrl.OpenRevive();
-            Run("wait 0.5", "tap CoinContinue", "wait 1");
+            Run("hit StackballController Enemy", "wait 0.5", "tap CoinContinue", "wait 1");
             Assert.Equal(15, JZGameCtrl.Coin);
             Assert.True(s.stackballCtrl.player.activeSelf);
             Assert.False(s.reviveUI.gameObject.activeSelf);

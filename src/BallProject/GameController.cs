@@ -1,3 +1,4 @@
+using lanrorel;
 using UnityEngine;
 
 namespace BallProject
@@ -30,6 +31,29 @@ namespace BallProject
         private void OnEnable()
         {
             GameChangeManager.ins.SetGameScene();
+        }
+
+        /// <summary>
+        /// The ball's contacts while it is in play: a platform tagged "Enemy" breaks it (the revive
+        /// panel opens), the stack's base, tagged "Finish", passes the level, so NextLevel builds the
+        /// next one.
+        /// </summary>
+        private void OnCollisionEnter(Collision collision)
+        {
+            if (!player.activeSelf)
+            {
+                return;
+            }
+            if (collision.gameObject.CompareTag("Enemy"))
+            {
+                player.SetActive(false);
+                JZGameCtrl.ins.OpenRevive();
+            }
+            else if (collision.gameObject.CompareTag("Finish"))
+            {
+                CurrentLevelIndex++;
+                JZGameCtrl.ins.GameOver(true);
+            }
         }
 
         /// <summary>
