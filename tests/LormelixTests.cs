@@ -22,7 +22,7 @@ namespace Tests
         void StartRound()
         {
             Enter();
-            c.Run("tap SetGame");
+            Run("tap SetGame");
         }
 
         static bool Open<T>() where T : UISingleton<T> { return UISingleton<T>.instance.gameObject.activeSelf; }
@@ -40,16 +40,16 @@ namespace Tests
             Enter();
             Assert.True(Open<Title>());
             Assert.Equal("(第 1 关)", s.lormelixCtrl.menuLevelText.text);
-            c.Run("tap SetGame");
+            Run("tap SetGame");
             Assert.True(Open<Game>());
             Assert.False(Open<Title>());
             Assert.True(s.lormelixCtrl.playerController.isStart);
             Assert.Equal("关卡 1", s.lormelixCtrl.gameLevelText.text);
 
-            c.Run("wait 10.1");
+            Run("wait 10.1");
             Assert.True(s.reviveUI.gameObject.activeSelf);
             Assert.False(s.lormelixCtrl.playerController.isStart);
-            c.Run("wait 6");
+            Run("wait 6");
             Assert.False(s.reviveUI.gameObject.activeSelf);
             Assert.False(Open<Game>());
             Assert.True(s.gameOverUI.gameObject.activeSelf);
@@ -63,8 +63,7 @@ namespace Tests
         {
             StartRound();
             TJGsa.events.Clear();
-            c.Run("wait 2");
-            c.Run("hit LormelixPlayer Finish");
+            Run("wait 2", "hit LormelixPlayer Finish");
             Assert.Equal(1, lormelix.GameController.LEVEL);
             Assert.Equal("level1", TJGsa.events[0].id);
             Assert.Equal("1", s.lormelixCtrl.endLevelText.text);
@@ -74,7 +73,7 @@ namespace Tests
             Assert.True(s.gameOverUI.LevelPass.activeSelf);
             Assert.True(s.gameOverUI.nextBtn.gameObject.activeSelf);
             Assert.Equal(3f, lormelix.GameController.totalTime, 1);
-            c.Run("hit LormelixPlayer Finish");
+            Run("hit LormelixPlayer Finish");
             Assert.Equal(1, lormelix.GameController.LEVEL);
 
             // The mode's own NextLevel (Finish) replays at once on the next level.
@@ -129,19 +128,19 @@ namespace Tests
             Assert.False(s.lormelixCtrl.soundOn.activeSelf);
 
             TJGsa.events.Clear();
-            c.Run("tap SoundSwitch");
+            Run("tap SoundSwitch");
             Assert.Equal(1, SoundManger.Instance.volume);
             Assert.Equal(1, PlayerPrefs.GetInt("Volume"));
             Assert.Equal(1f, AudioListener.volume);
             Assert.True(s.lormelixCtrl.soundOn.activeSelf);
-            c.Run("tap SoundSwitch");
+            Run("tap SoundSwitch");
             Assert.Equal(0, PlayerPrefs.GetInt("Volume"));
             Assert.Equal(0f, AudioListener.volume);
             Assert.False(s.lormelixCtrl.soundOn.activeSelf);
             Assert.Equal(new[] { "SoundOn", "SoundOff" }, TJGsa.events.Select(e => e.id));
             Assert.Equal(2, s.lormelixCtrl.soundCount);
 
-            c.Run("tap SetGame");
+            Run("tap SetGame");
             Assert.Equal("Button", SoundManger.Instance.audioSource.lastPlayed.name);
         }
 
@@ -172,7 +171,7 @@ namespace Tests
             lormelix.UIManager.instance.Close<Finish>();
             lormelix.UIManager.instance.Open<Finish>();
             Assert.Equal(3, lormelix.GameController.gameTimes);
-            c.Run("wait 0.6");
+            Run("wait 0.6");
             Assert.Equal(0, lormelix.GameController.gameTimes);
 
             var burst = f.coinEffect.GetComponent<ParticleSystem>();
@@ -212,9 +211,7 @@ namespace Tests
         {
             StartRound();
             lanrorel.JZGameCtrl.Coin = 15;
-            c.Run("wait 10.1");
-            c.Run("tap CoinContinue");
-            c.Run("wait 1");
+            Run("wait 10.1", "tap CoinContinue", "wait 1");
             var game = UISingleton<Game>.instance;
             Assert.Equal(5, lanrorel.JZGameCtrl.Coin);
             Assert.False(s.reviveUI.gameObject.activeSelf);
@@ -222,7 +219,7 @@ namespace Tests
             Assert.True(s.lormelixCtrl.playerController.isStart);
             Assert.InRange(game.timeSlider.value, 0.2f, 0.32f);
             // The refilled third runs out without a second offer: the round is lost.
-            c.Run("wait 4.5");
+            Run("wait 4.5");
             Assert.False(s.reviveUI.gameObject.activeSelf);
             Assert.False(Open<Game>());
             Assert.True(s.gameOverUI.LevelFail.activeSelf);
@@ -231,7 +228,7 @@ namespace Tests
             TJAds.hasAd = true;
             Run("wait 10.1", "tap ADContinue");
             TJAds.hasAd = false;
-            c.Run("wait 1");
+            Run("wait 1");
             game = UISingleton<Game>.instance;
             Assert.False(s.reviveUI.gameObject.activeSelf);
             Assert.True(game.hasRevive);
@@ -243,25 +240,16 @@ namespace Tests
         public void GameOver_RestartNextLevelAndMainMenuReturnToTheMode()
         {
             StartRound();
-            c.Run("hit LormelixPlayer Finish");
-            c.Run("wait 1");
-            c.Run("tap NextLevel");
-            c.Run("wait 1");
+            Run("hit LormelixPlayer Finish", "wait 1", "tap NextLevel", "wait 1");
             Assert.False(s.gameOverUI.gameObject.activeSelf);
             Assert.True(Open<Title>());
             Assert.Equal("(第 2 关)", s.lormelixCtrl.menuLevelText.text);
 
-            c.Run("tap SetGame");
-            c.Run("wait 16.2");
-            c.Run("tap Restart");
-            c.Run("wait 1");
+            Run("tap SetGame", "wait 16.2", "tap Restart", "wait 1");
             Assert.False(s.gameOverUI.gameObject.activeSelf);
             Assert.True(Open<Title>());
 
-            c.Run("tap SetGame");
-            c.Run("wait 16.2");
-            c.Run("tap MainMenu");
-            c.Run("wait 1");
+            Run("tap SetGame", "wait 16.2", "tap MainMenu", "wait 1");
             Assert.False(s.gameOverUI.gameObject.activeSelf);
             Assert.False(Open<Title>());
             Assert.False(Open<Game>());
@@ -319,9 +307,9 @@ namespace Tests
             game.AddCoin(5, () => done = true);
             Assert.Equal("+ 5", game.addCoin.text);
             Assert.True(game.addCoin.gameObject.activeSelf);
-            c.Run("wait 0.3");
+            Run("wait 0.3");
             Assert.Equal(0, lormelix.GameController.Coins);
-            c.Run("wait 0.3");
+            Run("wait 0.3");
             Assert.True(done);
             Assert.False(game.addCoin.gameObject.activeSelf);
             Assert.Equal(5, lormelix.GameController.Coins);

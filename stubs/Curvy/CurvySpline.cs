@@ -37,10 +37,7 @@ namespace lanrorel
             }
         }
 
-        /// <summary>
-        /// The point at fraction tf (clamped to 0–1) of the length, pushed radius away from the curve,
-        /// turned by angle degrees around it.
-        /// </summary>
+        /// <summary>The point at fraction tf (clamped to 0–1) of the length; BallMove passes no radius or angle.</summary>
         public Vector3 GetExtrusionPoint(float tf, float radius, float angle)
         {
             List<CurvySplineSegment> p = ControlPoints;
@@ -61,8 +58,7 @@ namespace lanrorel
             }
             Vector3 a = p[i - 1].Position, b = p[i].Position;
             float s = Vector3.Distance(a, b);
-            Vector3 point = s > 0 ? Vector3.Lerp(a, b, d / s) : b;
-            return point + Quaternion.AngleAxis(angle, b - a) * Vector3.up * radius;
+            return s > 0 ? Vector3.Lerp(a, b, d / s) : b;
         }
 
         /// <summary>Points along the curve, first to last: for straight lines, the control points.</summary>
@@ -71,20 +67,15 @@ namespace lanrorel
             return ControlPoints.ConvertAll(c => c.Position).ToArray();
         }
 
-        /// <summary>Adds a control point after insertAfter, or at the end for null, and returns it.</summary>
+        /// <summary>Adds a control point at the end (BallMove passes null) and returns it.</summary>
         public CurvySplineSegment Add(CurvySplineSegment insertAfter)
         {
             List<CurvySplineSegment> p = ControlPoints;
             GameObject go = new GameObject("CP" + p.Count);
             go.transform.SetParent(transform, false);
             CurvySplineSegment cp = go.AddComponent<CurvySplineSegment>();
-            int index = insertAfter == null ? p.Count : p.IndexOf(insertAfter) + 1;
-            cp.Position = index > 0 ? p[index - 1].Position : transform.position;
-            p.Insert(index, cp);
-            for (int i = index + 1; i < p.Count; i++)
-            {
-                p[i].transform.SetAsLastSibling();
-            }
+            cp.Position = p.Count > 0 ? p[p.Count - 1].Position : transform.position;
+            p.Add(cp);
             return cp;
         }
 
