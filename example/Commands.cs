@@ -40,8 +40,8 @@ namespace Example
                 {
                     case "tap": Tap(arg); Host.Frame(); break;
                     case "type": Find<InputField>(arg).text = rest; Host.Frame(); break;
-                    case "press": Host.SetMouse(Pointer(arg)); Host.SetKey(KeyCode.Mouse0, true); Host.Frame(); break;
-                    case "drag": Host.SetMouse(Pointer(arg)); Host.Frame(); break;
+                    case "press": Host.SetMouse(Pointer(arg, rest)); Host.SetKey(KeyCode.Mouse0, true); Host.Frame(); break;
+                    case "drag": Host.SetMouse(Pointer(arg, rest)); Host.Frame(); break;
                     case "release": Host.SetKey(KeyCode.Mouse0, false); Host.Frame(); break;
                     case "key":
                         var key = (KeyCode)Enum.Parse(typeof(KeyCode), arg, true);
@@ -67,7 +67,11 @@ namespace Example
             return true;
         }
 
-        static Vector3 Pointer(string x) { return new Vector3(float.Parse(x, CultureInfo.InvariantCulture), 960, 0); }
+        /// <summary>The screen point x, y (y 960, the middle, when not given).</summary>
+        static Vector3 Pointer(string x, string y)
+        {
+            return new Vector3(float.Parse(x, CultureInfo.InvariantCulture), y == "" ? 960 : float.Parse(y, CultureInfo.InvariantCulture), 0);
+        }
 
         /// <summary>Clicks the active button of that name, or the active clickable panel of that name.</summary>
         void Tap(string name)
@@ -76,12 +80,19 @@ namespace Example
             if (button != null)
             {
                 if (!button.interactable) throw new InvalidOperationException(name + " is not interactable");
-                button.onClick.Invoke();
+                Click(button.onClick.Invoke);
                 return;
             }
             var handler = Active<IPointerClickHandler>(name).FirstOrDefault();
             if (handler == null) throw new ArgumentException("no active button " + name);
-            handler.OnPointerClick(new PointerEventData(null));
+            Click(() => handler.OnPointerClick(new PointerEventData(null)));
+        }
+
+        /// <summary>Runs the game's click handler; as in Unity's event system, an exception in it is logged and play goes on.</summary>
+        static void Click(Action click)
+        {
+            try { click(); }
+            catch (Exception e) { Debug.LogException(e); }
         }
 
         /// <summary>

@@ -20,12 +20,9 @@ public class MrAdManager
         }
     }
 
-    // The SDK has no call to hide its banner, so its state is kept here.
-    public bool bannerShown;
-
     public void CloseBanner()
     {
-        bannerShown = false;
+        TJAds.HideBanner();
     }
 
     /// <summary>

@@ -32,6 +32,7 @@ namespace Tests
         {
             TJApp.channel = "";
             TJAds.hasAd = false;
+            TJAds.bannerShown = false;
             TJIap.paid = false;
             TJCfg.adOpen = false;
             TJGsa.events.Clear();

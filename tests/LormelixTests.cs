@@ -34,17 +34,34 @@ namespace Tests
             Host.Frame();
         }
 
+        Vector3 PlayerAt => s.lormelixCtrl.playerController.transform.position;
+
+        /// <summary>A swipe from (x0, y0) to (x1, y1) in screen pixels, then time for the move.</summary>
+        void Swipe(int x0, int y0, int x1, int y1) => Run($"press {x0} {y0}", $"drag {x1} {y1}", "release", "wait 0.5");
+
         [Fact]
         public void Job15_RoundCountsDownToReviveThenLoss()
         {
             Enter();
             Assert.True(Open<Title>());
             Assert.Equal("(第 1 关)", s.lormelixCtrl.menuLevelText.text);
+            var start = PlayerAt;
+            Swipe(300, 960, 700, 960);
+            Assert.Equal(start, PlayerAt);
             Run("tap SetGame");
             Assert.True(Open<Game>());
             Assert.False(Open<Title>());
             Assert.True(s.lormelixCtrl.playerController.isStart);
             Assert.Equal("关卡 1", s.lormelixCtrl.gameLevelText.text);
+
+            // One cell a swipe, along its main axis; a short touch or a swipe during a move does nothing.
+            Swipe(300, 960, 700, 1000);
+            Assert.Equal(start + Vector3.right, PlayerAt);
+            Swipe(500, 900, 520, 500);
+            Assert.Equal(start + Vector3.right + Vector3.back, PlayerAt);
+            Swipe(500, 500, 530, 510);
+            Run("press 700", "drag 300", "release", "press 700", "drag 300", "release", "wait 0.5");
+            Assert.Equal(start + Vector3.back, PlayerAt);
 
             Run("wait 10.1");
             Assert.True(s.reviveUI.gameObject.activeSelf);
@@ -75,6 +92,9 @@ namespace Tests
             Assert.Equal(3f, lormelix.GameController.totalTime, 1);
             Run("hit LormelixPlayer Finish");
             Assert.Equal(1, lormelix.GameController.LEVEL);
+            var at = PlayerAt;
+            Swipe(300, 960, 700, 960);
+            Assert.Equal(at, PlayerAt);
 
             // The mode's own NextLevel (Finish) replays at once on the next level.
             var levels = s.lormelixCtrl.levelManager.transform;

@@ -8,9 +8,14 @@ namespace Tests
     /// <summary>The stackball mode as the hub runs it: GameChangeManager, BallProject.GameController, Ads.</summary>
     public class StackballTests : GameTest
     {
-        public StackballTests()
+        /// <summary>Starts the hub (with an ad when ad) at stackball level 3 and opens the mode.</summary>
+        void Enter(bool ad = false)
         {
-            Play(() => BallProject.GameController.CurrentLevelIndex = 2);
+            Play(() =>
+            {
+                BallProject.GameController.CurrentLevelIndex = 2;
+                TJAds.hasAd = ad;
+            });
             Run("tap StartStuckBallMode", "wait 0.5");
         }
 
@@ -20,6 +25,9 @@ namespace Tests
         [Fact]
         public void Job17_StartRestartNextAndMainMenuBuildAndRemoveTheLevel()
         {
+            // With an ad, the hub shows the banner 1 s after its start.
+            Enter(ad: true);
+            Assert.True(TJAds.bannerShown);
             Assert.True(s.stackball.activeSelf);
             Assert.False(s.mainGame.activeSelf);
             var first = Levels().Single();
@@ -47,10 +55,9 @@ namespace Tests
             Assert.True(s.stackballCtrl.player.activeSelf);
 
             Run("hit StackballController Enemy", "wait 6");
-            MrAdManager.Instance.bannerShown = true;
             Run("tap MainMenu", "wait 1");
             Assert.Empty(Levels());
-            Assert.False(MrAdManager.Instance.bannerShown);
+            Assert.False(TJAds.bannerShown);
             Assert.False(s.stackball.activeSelf);
             Assert.True(s.mainGame.activeSelf);
             Assert.True(s.titleUI.gameObject.activeSelf);
@@ -63,6 +70,7 @@ namespace Tests
         [Fact]
         public void CoinReviveBringsTheBallBack()
         {
+            Enter();
             JZGameCtrl.Coin = 25;
             Run("hit StackballController Enemy", "wait 0.5", "tap CoinContinue", "wait 1");
             Assert.Equal(15, JZGameCtrl.Coin);

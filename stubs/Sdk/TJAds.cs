@@ -37,8 +37,24 @@ public static class TJAds
         Console.WriteLine("ad: no interstitial to show");
     }
 
+    /// <summary>Whether a banner is on screen.</summary>
+    public static bool bannerShown;
+
+    /// <summary>Shows a banner where there is an ad (hasAd).</summary>
     public static void ShowBanner()
     {
-        Console.WriteLine("ad: no banner to show");
+        if (!hasAd)
+        {
+            Console.WriteLine("ad: no banner to show");
+            return;
+        }
+        Console.WriteLine("ad: banner shown");
+        bannerShown = true;
+    }
+
+    public static void HideBanner()
+    {
+        if (bannerShown) Console.WriteLine("ad: banner hidden");
+        bannerShown = false;
     }
 }
