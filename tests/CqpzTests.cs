@@ -116,6 +116,20 @@ namespace Tests
             Assert.Equal(8, obs.Count(o => o.i == 1 && o.j == 4));
         }
 
+        [Fact]
+        public void EveryLevelTextBuildsObstaclesBeforeTheFinishLine()
+        {
+            Enter();
+            for (int level = 1; level <= GameDataManage.MaxLevel; level++)
+            {
+                s.cqpzLevel.CreateLevel(level);
+                Host.Frame();
+                float player = s.cqpzPlayer.transform.position.z, finish = GameManager.gm.FinishObj.transform.position.z;
+                Assert.True(Obstacles.Length > 0 && finish > player, "level " + level);
+                Assert.All(Obstacles, o => Assert.InRange(o.transform.position.z, player, finish));
+            }
+        }
+
         /// <summary>Min and max x of each obstacle over 7 s (longer than a swing), and whether y and z stayed put.</summary>
         (float min, float max, bool flat)[] Swing(Obstacle[] obs)
         {
