@@ -492,7 +492,7 @@ public class CarController : MonoBehaviour {
         float sinV = (float)Math.Sin(rad);
         Vector3 tempdir = dir;
         tempdir.z = dir.z * cosV - dir.x * sinV;
-        tempdir.x = tempdir.z * sinV + dir.x * cosV;
+        tempdir.x = dir.z * sinV + dir.x * cosV;
         return tempdir;
     }
     //赛车正常移动

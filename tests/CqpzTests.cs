@@ -120,7 +120,8 @@ namespace Tests
         public void EveryLevelTextBuildsObstaclesBeforeTheFinishLine()
         {
             Enter();
-            for (int level = 1; level <= GameDataManage.MaxLevel; level++)
+            // The saved level stops at MaxLevel (0-based), so the last level is MaxLevel + 1.
+            for (int level = 1; level <= GameDataManage.MaxLevel + 1; level++)
             {
                 s.cqpzLevel.CreateLevel(level);
                 Host.Frame();
@@ -170,6 +171,18 @@ namespace Tests
             Assert.InRange(m.min, -2.68f, -2.66f);
             Assert.InRange(m.max, -0.2f, -0.18f);
             Assert.True(m.flat);
+
+            // Level 100, the rectangle pattern 1 at speed 12 (1 unit) around its cell; a vertical
+            // direction swings in depth by the same 0.083 a unit of speed.
+            Enter(level: GameDataManage.MaxLevel);
+            var o = Obstacles.Single(x => x.j == 2);
+            m = Swing(new[] { o })[0];
+            Assert.InRange(m.max - m.min, 1.97f, 2.01f);
+            Assert.True(m.flat);
+            o.setSpeedVector(10, 0, 90);
+            float z = o.transform.position.z, far = 0;
+            for (int f = 0; f < 420; f++, Host.Frame()) far = Math.Max(far, Math.Abs(o.transform.position.z - z));
+            Assert.InRange(far, 0.81f, 0.84f);
         }
 
         [Fact]
@@ -210,11 +223,19 @@ namespace Tests
             Run("wait 0.1");
             Assert.Equal(10, GameDataManage.GoldCoin);
 
+            // Paid once: confirming again pays nothing.
             Run("tap ConfirmBtn");
-            Assert.Equal(20, GameDataManage.GoldCoin);
+            Assert.Equal(10, GameDataManage.GoldCoin);
             Assert.True(RatePanel.HasCommit && RatePanel.HasGetReward);
             Assert.True(Shown("StartPanel") && !rate.activeSelf);
             Assert.Contains(TJGsa.events, e => e.id == "RatePanel");
+
+            // A first rating pays at once.
+            Enter();
+            rate = s.cqpz.FindChild("RatePanel");
+            rate.SetActive(true);
+            Run("wait 0.1", "tap ConfirmBtn");
+            Assert.Equal(10, GameDataManage.GoldCoin);
         }
 
         [Fact]

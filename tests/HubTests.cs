@@ -173,11 +173,11 @@ namespace Tests
                 Assert.Equal(k == 6 ? 1 : 0, PlayerPrefs.GetInt("UnLockSkin15"));
                 Assert.Equal(k + 1, PlayerPrefs.GetInt("SignDay"));
             }
-            // Signed today (the 7th sign-in): nothing to claim, and the week starts over on the board.
+            // Signed today (the 7th sign-in): nothing to claim, and the whole week shows as signed.
             Run("tap CloseSign", "wait 0.3", "tap SignInPanel", "wait 0.3");
             Assert.False(Shown("Open") || Shown("BtnAD"));
             for (int d = 1; d <= 7; d++)
-                Assert.False(Day(d, "Get") || Day(d, "HasGet"));
+                Assert.True(Day(d, "HasGet") && !Day(d, "Get"));
         }
 
         void OpenRevive(int coins, string channel = "")
@@ -228,7 +228,12 @@ namespace Tests
             OpenRevive(0);
             Run("wait 4.1");
             Assert.True(Active(s.reviveUI));
-            Run("wait 0.8");
+            // The time-out cancels once: its click is not replayed while the panel closes.
+            while (s.reviveUI.tempTime >= 0) Host.Frame();
+            s.soundControl.audioSource.lastPlayed = null;
+            Run("wait 0.1");
+            Assert.Null(s.soundControl.audioSource.lastPlayed);
+            Run("wait 0.7");
             Assert.False(Active(s.reviveUI));
             Assert.True(Active(s.gameOverUI));
         }
@@ -263,6 +268,12 @@ namespace Tests
             for (int i = 0; i < 4; i++) s.titleUI.Open();
             Run("wait 0.3");
             Assert.False(Active(s.rateUsUI));
+
+            // Opened while game time stands still, the panel still fades in.
+            Time.timeScale = 0;
+            s.rateUsUI.Open();
+            Run("wait 0.3");
+            Assert.Equal(1f, s.rateUsUI.CG.alpha);
         }
 
         [Fact]

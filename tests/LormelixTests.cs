@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using lormelix;
 using UnityEngine;
@@ -285,13 +286,24 @@ namespace Tests
             ads.SetTimer("Rate");
             Assert.False(ads.CdOver("Rate", 5));
             Assert.False(ads.CdSecondOver("Rate", 30));
-            PlayerPrefs.SetString("Rate", DateTime.Now.AddSeconds(-40).ToString());
+            PlayerPrefs.SetString("Rate", DateTime.Now.AddSeconds(-40).ToString(CultureInfo.InvariantCulture));
             Assert.False(ads.CdOver("Rate", 5));
             Assert.True(ads.CdSecondOver("Rate", 30));
             Assert.False(PlayerPrefs.HasKey("Rate"));
-            PlayerPrefs.SetString("Rate", DateTime.Now.AddMinutes(-6).ToString());
+            PlayerPrefs.SetString("Rate", DateTime.Now.AddMinutes(-6).ToString(CultureInfo.InvariantCulture));
             Assert.True(ads.CdOver("Rate", 5));
             Assert.False(PlayerPrefs.HasKey("Rate"));
+
+            // A timer saved under one locale still reads under another.
+            var culture = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("en-US");
+                ads.SetTimer("Rate");
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                Assert.False(ads.CdOver("Rate", 5));
+            }
+            finally { CultureInfo.CurrentCulture = culture; }
         }
 
         [Fact]

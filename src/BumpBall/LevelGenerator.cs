@@ -750,14 +750,14 @@ namespace BumpBall
             try
             {
                 // Resources.Load returns null for a missing asset, and reading .text then throws.
-                // That is caught, and an empty level text is returned.
+                // That is caught and reported as the missing level text.
                 var w = Resources.Load(path, typeof(TextAsset)) as TextAsset;
                 return w.text;
             }
             catch (System.NullReferenceException ex)
             {
                 Debug.Log("Caught:   " + ex);
-                return string.Empty;
+                throw new System.IO.FileNotFoundException("Level text not found: " + path, ex);
             }
         }
 

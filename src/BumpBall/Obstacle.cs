@@ -46,9 +46,9 @@ namespace BumpBall
                 {
                     case 1:
                         //矩形轨迹位移
-                        rigid.MovePosition((startPos + (spdVec * Mathf.Sin((Time.time - startingTime) * 0.5f * bmrg))
+                        rigid.MovePosition(startPos + (spdVec * Mathf.Sin((Time.time - startingTime) * 0.5f * bmrg))
                             - (symmetricVec * Mathf.Cos((Time.time - startingTime) * 0.5f * bmrg))
-                            + symmetricVec) * Time.fixedDeltaTime);
+                            + symmetricVec);
                         break;
                     case 2:
                         //就是椭圆轨迹位移
@@ -161,7 +161,7 @@ namespace BumpBall
         public void setSpeedVector(int speed, int directionXY, int directionZ)
         {
             //水平面xoy内和竖直方向的矢量(由正z指向背z)叠加，则为了计算，负乘
-           spdVec = speed * Mathf.Cos(Mathf.PI * directionXY / 180) * Vector3.right * 0.083f * Mathf.Cos(Mathf.PI * (directionZ) / 180) + speed * Mathf.Sin(Mathf.PI *  directionXY / 180) * Vector3.up * 0.083f * Mathf.Cos(Mathf.PI * (directionZ) / 180) + speed * Mathf.Sin(Mathf.PI * (directionZ) / 180) * Vector3.back;
+           spdVec = speed * Mathf.Cos(Mathf.PI * directionXY / 180) * Vector3.right * 0.083f * Mathf.Cos(Mathf.PI * (directionZ) / 180) + speed * Mathf.Sin(Mathf.PI *  directionXY / 180) * Vector3.up * 0.083f * Mathf.Cos(Mathf.PI * (directionZ) / 180) + speed * Mathf.Sin(Mathf.PI * (directionZ) / 180) * Vector3.back * 0.083f;
 
         }
         /// <summary>

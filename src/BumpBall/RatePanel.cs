@@ -79,10 +79,13 @@ namespace BumpBall
             BindButton(ConfirmBtn, delegate
             {
                 Debug.Log("立即评论");
-                // Confirming pays 10 coins at once and marks the reward as given. The check in
-                // Awake therefore does not pay a second time.
+                // Confirming pays 10 coins at once, unless the reward was already given, and marks
+                // it as given. The check in Awake therefore does not pay a second time.
                 RateApp.RateGame();
-                this.GetRewardRightNow();
+                if (HasGetReward == false)
+                {
+                    this.GetRewardRightNow();
+                }
                 HasCommit = true;
                 PanelManager.mInstance.OpenPanel(PanelManager.mSceneNameEnum.StartPanel);
                 AnalyzeEventHelp.AnalyzeEvent("RatePanel");

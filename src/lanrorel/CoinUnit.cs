@@ -34,6 +34,11 @@ namespace lanrorel
                 count = 10;
             }
 
+            if (count < 1)
+            {
+                count = 1;
+            }
+
             for (int i = 0; i < count; i++)
             {
                 GameObject obj = Instantiate(coinPrefab);
@@ -64,7 +69,7 @@ namespace lanrorel
                     }
 
                     obj.transform.DOScale(0.5f, delayScaleTime);
-                    Destroy(obj);
+                    Destroy(obj, delayScaleTime);
                 }).SetDelay(0.1f * i + delayTime);
 
             }

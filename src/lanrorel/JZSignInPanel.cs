@@ -220,10 +220,9 @@ namespace lanrorel
                 return DayState.canNotSign;
             }
 
-            // Once today is signed, SignDay % 7 is already past today's slot, so days below it are
-            // signed and the rest wait; after the seventh sign-in it is 0 and no slot shows as
-            // signed.
-            if (index < SignDay % 7)
+            // Once today is signed, (SignDay - 1) % 7 + 1 is the number of days signed this cycle,
+            // today's included: 1 to 7, so after the seventh sign-in every slot shows as signed.
+            if (index < (SignDay - 1) % 7 + 1)
                 return DayState.signed;
 
             return DayState.canNotSign;
@@ -239,7 +238,7 @@ namespace lanrorel
             int day = SignDay % 7;
 
             if (CheckTodaySignInState())
-                return day;
+                return (SignDay - 1) % 7 + 1;
             else
                 return day + 1;
         }

@@ -16,7 +16,7 @@ namespace lanrorel
             CG.DOKill();
             CG.alpha = 0;
             gameObject.SetActive(true);
-            CG.DOFade(1, 0.2f);
+            CG.DOFade(1, 0.2f).SetUpdate(true);
 
             Tran_Board.localScale = Vector3.zero;
             Tran_Board.DOScale(Vector3.one, 0.5f).SetUpdate(true).SetEase(Ease.OutBack);

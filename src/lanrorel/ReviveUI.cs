@@ -252,6 +252,8 @@ namespace lanrorel
         /// </summary>
         public void Cancle()
         {
+            if (closing) return;
+
             SoundControl.Instance.PlaySound("ButtonClick");
             Close(() =>
             {

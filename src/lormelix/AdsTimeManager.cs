@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 namespace lormelix
@@ -12,7 +13,7 @@ namespace lormelix
 
         public void SetTimer(string key)
         {
-            PlayerPrefs.SetString(key, DateTime.Now.ToString());
+            PlayerPrefs.SetString(key, DateTime.Now.ToString(CultureInfo.InvariantCulture));
         }
 
         /// <summary>
@@ -44,9 +45,9 @@ namespace lormelix
 
         private DateTime GetTimer(string key)
         {
-            // Parses with the current culture, matching how SetTimer wrote it with
-            // DateTime.ToString.
-            return Convert.ToDateTime(PlayerPrefs.GetString(key));
+            // Parses with the invariant culture, matching how SetTimer wrote it, so a change of
+            // the device's locale between sessions still reads it.
+            return Convert.ToDateTime(PlayerPrefs.GetString(key), CultureInfo.InvariantCulture);
         }
 
         private void DeleteTimer(string key)
