@@ -280,7 +280,7 @@ namespace Tests
         [Fact]
         public void AdsTimeManager_CoolDowns()
         {
-            Play();
+            Enter();
             var ads = AdsTimeManager.instance;
             Assert.True(ads.CdOver("Rate", 5));
             ads.SetTimer("Rate");
@@ -300,8 +300,12 @@ namespace Tests
             {
                 CultureInfo.CurrentCulture = new CultureInfo("en-US");
                 ads.SetTimer("Rate");
+                lormelix.UIManager.instance.Open<Finish>();
                 CultureInfo.CurrentCulture = new CultureInfo("de-DE");
                 Assert.False(ads.CdOver("Rate", 5));
+                Finish.instance.trySkinPanel.SetActive(false);
+                Finish.instance.ShowTry();
+                Assert.False(Finish.instance.trySkinPanel.activeSelf);
             }
             finally { CultureInfo.CurrentCulture = culture; }
         }

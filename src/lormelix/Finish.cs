@@ -14,19 +14,19 @@ namespace lormelix
 
         /// <summary>
         /// Shows the skin trial at most once per five minutes, using its own "PushTry" key rather
-        /// than AdsTimeManager.
+        /// than AdsTimeManager, written and read with the invariant culture as AdsTimeManager does.
         /// </summary>
         public void ShowTry()
         {
             if (PlayerPrefs.HasKey("PushTry"))
             {
-                if ((System.DateTime.Now - System.Convert.ToDateTime(PlayerPrefs.GetString("PushTry"))).TotalMinutes < 5)
+                if ((System.DateTime.Now - System.Convert.ToDateTime(PlayerPrefs.GetString("PushTry"), System.Globalization.CultureInfo.InvariantCulture)).TotalMinutes < 5)
                 {
                     return;
                 }
             }
             trySkinPanel.GetComponent<TrySkin>().ShowTry();
-            PlayerPrefs.SetString("PushTry", System.DateTime.Now.ToString());
+            PlayerPrefs.SetString("PushTry", System.DateTime.Now.ToString(System.Globalization.CultureInfo.InvariantCulture));
         }
 
         public void BackToMain()
