@@ -23,7 +23,7 @@ namespace Tests
         void RunIntoRing() => Run("press 540", "release", "wait 2", "hit Ball BallPoint", "hit Ball Ring(Clone)");
 
         [Fact]
-        public void Job3_RoundRunsFromStartBallThroughRingsToTheTargetAndGameOver()
+        public void RoundRunsFromStartBallThroughRingsToTheTargetAndGameOver()
         {
             Start();
             Assert.False(Active(s.titleUI));
@@ -82,7 +82,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job4_RingHitOpensReviveAndACoinReviveResumesTheRun()
+        public void RingHitOpensReviveAndACoinReviveResumesTheRun()
         {
             // On 4399 the ad button shows without an ad.
             TJApp.channel = "4399";
@@ -148,7 +148,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job13_EachNewRoundHasNewBallAndRoadColoursNeverThePrevious()
+        public void EachNewRoundHasNewBallAndRoadColoursNeverThePrevious()
         {
             Start();
             var cm = s.colorManager;

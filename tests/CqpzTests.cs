@@ -40,7 +40,7 @@ namespace Tests
         static string Round(Vector3 v) => v.x.ToString("0.00") + "," + v.z.ToString("0.00");
 
         [Fact]
-        public void Job16_RoundFromStartPanelToTheNextLevel()
+        public void RoundFromStartPanelToTheNextLevel()
         {
             Enter(coins: 7);
             JZGameCtrl.Coin = 10;

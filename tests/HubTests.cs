@@ -17,7 +17,7 @@ namespace Tests
         static string Event(string id) => TJGsa.events.Last(e => e.id == id).dic.Select(kv => kv.Key + "=" + kv.Value).Single();
 
         [Fact]
-        public void Job1_StartOpensTitleRestoresOnHuaweiAndShowsBannerAfterOneSecond()
+        public void StartOpensTitleRestoresOnHuaweiAndShowsBannerAfterOneSecond()
         {
             TJApp.channel = "huawei";
             s = HubScene.Load();
@@ -34,7 +34,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job2_TitleShowsCoinsRedPointsAndHidesCp1OnVivo()
+        public void TitleShowsCoinsRedPointsAndHidesCp1OnVivo()
         {
             Play(() =>
             {
@@ -64,7 +64,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job5_GetDiamindAddsTheRewardAndGetDiamind3TriplesItThroughAnAd()
+        public void GetDiamindAddsTheRewardAndGetDiamind3TriplesItThroughAnAd()
         {
             Play();
             EndBallRound(1);
@@ -86,7 +86,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job6_SettingsOpenCloseAndReportChoices()
+        public void SettingsOpenCloseAndReportChoices()
         {
             Play();
             Run("tap OpenSetting", "wait 0.3");
@@ -107,7 +107,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job7_RedeemCodesPayOnceEachAndWrongOrEmptyCodesShowTheTip()
+        public void RedeemCodesPayOnceEachAndWrongOrEmptyCodesShowTheTip()
         {
             Play();
             Assert.Equal("兑换码错误!!!", Redeem("HELLO"));
@@ -131,7 +131,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job8_SignInPaysTheDayAndTheAdDoublesIt()
+        public void SignInPaysTheDayAndTheAdDoublesIt()
         {
             Play();
             Run("tap SignInPanel", "wait 0.3");
@@ -239,7 +239,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job11_HelpOpensOnFirstTabSwitchesTabsAndCloses()
+        public void HelpOpensOnFirstTabSwitchesTabsAndCloses()
         {
             Play();
             Run("tap OpenHelp", "wait 0.3");
@@ -253,7 +253,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job12_RatingPaysUnlocksSkin24AndStopsThePrompt()
+        public void RatingPaysUnlocksSkin24AndStopsThePrompt()
         {
             Play(() =>
             {
@@ -293,7 +293,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job14_EscapeQuits()
+        public void EscapeQuits()
         {
             Play();
             Run("key Escape");
@@ -301,7 +301,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job18_HuaWeiPayGoesThroughBillingAndPaysOnlyWhenPaid()
+        public void HuaWeiPayGoesThroughBillingAndPaysOnlyWhenPaid()
         {
             Play();
             Run("tap BuyBtnClick", "wait 0.3");
@@ -322,7 +322,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job19_CurtainsBuildsItsGridAndFollowsItsPointBodies()
+        public void CurtainsBuildsItsGridAndFollowsItsPointBodies()
         {
             Play(() => s.curtains.Density = 4);
             var mesh = s.curtains.GetComponent<MeshFilter>().mesh;
@@ -339,7 +339,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job20_VarParamDataStoresValuesByNameWithDefaultsAndOverwrites()
+        public void VarParamDataStoresValuesByNameWithDefaultsAndOverwrites()
         {
             var data = new VarParamData();
             data.SetColor("c", Color.red);

@@ -41,7 +41,7 @@ namespace Tests
         void Swipe(int x0, int y0, int x1, int y1) => Run($"press {x0} {y0}", $"drag {x1} {y1}", "release", "wait 0.5");
 
         [Fact]
-        public void Job15_RoundCountsDownToReviveThenLoss()
+        public void RoundCountsDownToReviveThenLoss()
         {
             Enter();
             Assert.True(Open<Title>());

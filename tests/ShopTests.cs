@@ -24,7 +24,7 @@ namespace Tests
         TaskItem Row(int i) => s.taskPanel.taskRoot.GetChild(i).GetComponent<TaskItem>();
 
         [Fact]
-        public void Job9_ShopTabsItemsEquipUnlockTryFreeCoinsAndUnpaidPacks()
+        public void ShopTabsItemsEquipUnlockTryFreeCoinsAndUnpaidPacks()
         {
             Play(() => PlayerPrefs.SetInt("JZGameCtrlCoin", 150));
             Run("tap ShopPanel", "wait 0.5");
@@ -106,7 +106,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job10_TasksShowProgressPayClaimsSkipThroughAnAdAndClearTheRedPoint()
+        public void TasksShowProgressPayClaimsSkipThroughAnAdAndClearTheRedPoint()
         {
             Play(() =>
             {

@@ -23,7 +23,7 @@ namespace Tests
             .Where(t => t.name.StartsWith("Level")).Select(t => t.gameObject).ToArray();
 
         [Fact]
-        public void Job17_StartRestartNextAndMainMenuBuildAndRemoveTheLevel()
+        public void StartRestartNextAndMainMenuBuildAndRemoveTheLevel()
         {
             // With an ad, the hub shows the banner 1 s after its start.
             Enter(ad: true);
