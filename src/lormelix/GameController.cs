@@ -106,7 +106,7 @@ namespace lormelix
         {
             set
             {
-                PlayerPrefs.SetInt("LEVEL", (int)value);
+                PlayerPrefs.SetInt("LEVEL", value);
             }
             get
             {
