@@ -89,9 +89,9 @@ namespace lanrorel
             CheckState();
             // Listeners are cleared first so calling Init again on a reused item does not add a
             // second click handler.
-            var button = gameObject.GetComponent<Button>().onClick;
-            button.RemoveAllListeners();
-            button.AddListener(OnClick);
+            var onClick = gameObject.GetComponent<Button>().onClick;
+            onClick.RemoveAllListeners();
+            onClick.AddListener(OnClick);
         }
 
         //装备小球
