@@ -58,7 +58,7 @@ namespace lanrorel
             lastSkin.transform.localRotation = Quaternion.identity;
 
 
-            // In JingDian mode the prefab's own material is replaced by the shared one tinted
+            // In lanrorel mode the prefab's own material is replaced by the shared one tinted
             // matColor.
             if (JZGameCtrl.ins.currentGameMode == GameMode.lanrorel)
             {
