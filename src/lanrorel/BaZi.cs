@@ -76,14 +76,14 @@ namespace lanrorel
             p2.z = 0;
             speed = 0;
             int hit = 0;
-            var s = GetScore(Vector3.Distance(p1, p2), level, out hit);
+            var score = GetScore(Vector3.Distance(p1, p2), level, out hit);
             if (hit == 1)
             {
                 TaskPanel.AddTaskCount(TaskPanel.Task.TaskType.hitOn1, 1);
             }
-            ballMove.Score += s;
-            TaskPanel.AddTaskCount(TaskPanel.Task.TaskType.Get700ScoreInNormalMode, s);
-            mainUI.ShowEndScore(s, ballMove.Score, hit);
+            ballMove.Score += score;
+            TaskPanel.AddTaskCount(TaskPanel.Task.TaskType.Get700ScoreInNormalMode, score);
+            mainUI.ShowEndScore(score, ballMove.Score, hit);
             return hit;
         }
 
