@@ -360,7 +360,7 @@ namespace lanrorel
                 points[i] = points[i] - distanceVector3;
             }
 
-            var tempCount = 0;
+            var updateCount = 0;
             endHelpPoint.transform.localPosition = ballAni.transform.localPosition;
             endFly.SetActive(true);
             
@@ -389,8 +389,8 @@ namespace lanrorel
             {
                 // The trail starts after the first six tween updates, then adds one segment per
                 // update. It keeps at most maxCount, dropping the oldest first.
-                tempCount++;
-                if (tempCount > 6)
+                updateCount++;
+                if (updateCount > 6)
                 {
                     var cs = tuoweiCurvySpline.Add(null);
                     cs.Position = endHelpPoint.transform.position;
