@@ -91,7 +91,7 @@ namespace lanrorel
         }
 
         /// <summary>
-        /// In qqtz the countdown only runs while the ball needs a revive. In other modes it runs
+        /// In lanrorel the countdown only runs while the ball needs a revive. In other modes it runs
         /// whenever the panel is active. It is paused while a coin or ad choice is pending.
         /// </summary>
         private void FixedUpdate()
@@ -247,7 +247,7 @@ namespace lanrorel
         }
 
         /// <summary>
-        /// Runs from the button or when the countdown runs out. In qqtz the ball is continued
+        /// Runs from the button or when the countdown runs out. In lanrorel the ball is continued
         /// before GameOver. Other modes end through JZGameCtrl.
         /// </summary>
         public void Cancle()
