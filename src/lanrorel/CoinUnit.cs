@@ -21,7 +21,7 @@ namespace lanrorel
         public void AddCoin(int _coinCount, Vector3 startPos,float delayTime)
         {
 
-            int tempScore =JZGameCtrl.Coin;
+            int shownCoin =JZGameCtrl.Coin;
 
             JZGameCtrl.Coin += _coinCount;
 
@@ -58,9 +58,9 @@ namespace lanrorel
                         
 
 
-                        DOTween.To(() => tempScore, x => tempScore = x, JZGameCtrl.Coin, 0.3f + 0.1f * (count-1)).SetEase(Ease.OutQuart).OnUpdate(()=> {
+                        DOTween.To(() => shownCoin, x => shownCoin = x, JZGameCtrl.Coin, 0.3f + 0.1f * (count-1)).SetEase(Ease.OutQuart).OnUpdate(()=> {
 
-                            coinText.text = tempScore.ToString();
+                            coinText.text = shownCoin.ToString();
 
                         }).SetDelay(0.3f).OnComplete(()=> {
 
