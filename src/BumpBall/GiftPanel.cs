@@ -80,7 +80,6 @@ namespace BumpBall
         {
             Debug.Log("输入的值是：" + this.Input.text);
             int giveNumber = 0;
-            System.String num = this.Input.text;
             System.String giftCode = this.Input.text;
             // Only codes of exactly 10 characters are accepted: a 5-letter prefix plus 5
             // characters that must parse to a number.
@@ -95,17 +94,17 @@ namespace BumpBall
             {
                 // Replace strips every occurrence of the prefix, not only the leading one. For
                 // example, "ACQPZ00042" gives 42.
-                giveNumber = IntParse(num.Replace("ACQPZ", ""));
+                giveNumber = IntParse(giftCode.Replace("ACQPZ", ""));
                 Debug.Log("ACQPZ" + giveNumber);
             }
             if (giftCode.StartsWith("BCQPZ"))
             {
-                giveNumber = IntParse(num.Replace("BCQPZ", ""));
+                giveNumber = IntParse(giftCode.Replace("BCQPZ", ""));
                 Debug.Log("BCQPZ" + giveNumber);
             }
             if (giftCode.StartsWith("CCQPZ"))
             {
-                giveNumber = IntParse(num.Replace("CCQPZ", ""));
+                giveNumber = IntParse(giftCode.Replace("CCQPZ", ""));
                 Debug.Log("CCQPZ" + giveNumber);
             }
             // This empty-input check can never be reached, because empty text already fails the
