@@ -448,7 +448,7 @@ namespace BumpBall
                                     // Pattern characters are read row by row: j1 % mergeNum is the
                                     // sub-column and j1 / mergeNum is the sub-row. A pattern
                                     // longer than mergeNum² places pieces outside the cell.
-                                    Vector3 pos = new Vector3(startPos_x + (i - offset - 1.5f) * step + ((j1 % mergeNum) - gap) * step / mergeNum, startPos_y - step * (j - 1) - (((int)j1 / mergeNum) - gap) * step / mergeNum, 3.5f);
+                                    Vector3 pos = new Vector3(startPos_x + (i - offset - 1.5f) * step + ((j1 % mergeNum) - gap) * step / mergeNum, startPos_y - step * (j - 1) - ((j1 / mergeNum) - gap) * step / mergeNum, 3.5f);
                                     GameObject newObj = Instantiate(obstacles[shape], pos, transform.rotation, transform);
                                     if (newObj.GetComponentInChildren<Obstacle>() == null)
                                     {
@@ -602,7 +602,7 @@ namespace BumpBall
                                     // Each pattern character also acts as that piece's color code.
                                     // "4" means an empty slot.
                                     type = (args[10].Substring(j1, 1) == data[0, 0].Substring(1, 1)) ? 0 : 1;//判断当前障碍物的目标色还是索敌色
-                                    Vector3 pos = new Vector3(startPos_x + (i - offset - 1.5f) * step + ((j1 % mergeNum) - gap) * step / mergeNum, startPos_y - step * (j - 1) - (((int)j1 / mergeNum) - gap) * step / mergeNum, 3.5f);
+                                    Vector3 pos = new Vector3(startPos_x + (i - offset - 1.5f) * step + ((j1 % mergeNum) - gap) * step / mergeNum, startPos_y - step * (j - 1) - ((j1 / mergeNum) - gap) * step / mergeNum, 3.5f);
                                     GameObject newObj = Instantiate(obstacles[shape], pos, transform.rotation, transform);
                                     if (newObj.GetComponentInChildren<Obstacle>() == null)
                                     {
