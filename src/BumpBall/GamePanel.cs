@@ -34,7 +34,7 @@ namespace BumpBall
 
             // From stored index 99 on, meaning shown level 100, there is no next number to show,
             // so "MAX" is used.
-            if (GameManager.GetCurLevel() >= 99)
+            if (GameManager.GetCurLevel() >= GameDataManage.MaxLevel)
             {
                 this.NextLevelTxet.text = "MAX";
             }
