@@ -212,10 +212,10 @@ namespace BumpBall
             CameraMovement.mInstance.ResetCamera();
             GameManager.gm.RestGame();
             // Zero-padded to three digits, so level 7 loads the resource "Levels/_007".
-            string temp = index.ToString("000");
-            Debug.Log("temp:" + temp);
+            string levelNo = index.ToString("000");
+            Debug.Log("temp:" + levelNo);
 
-            data = getTextData(temp);//生成障碍物信息
+            data = getTextData(levelNo);//生成障碍物信息
 
 
             Debug.Log("date:" + data.Length);
@@ -680,11 +680,11 @@ namespace BumpBall
             gameOverLine = data_column_length;//越过底线游戏失败
             // The format tag is read from row 1, column 0 and applies to the whole file. "v1"
             // selects the newer parser.
-            string temp = data[1, 0];
+            string formatTag = data[1, 0];
             // Row 0 is the header. Data rows are 1 to data_column_length − 1.
             for (int j = 1; j < gameOverLine; j++)
             {//纵向
-                if (temp == "v1")
+                if (formatTag == "v1")
                 {
                     CreateBetterObstaclesOnALine(j);
                 }
