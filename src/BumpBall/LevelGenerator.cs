@@ -709,34 +709,34 @@ namespace BumpBall
         {
 
             // Every row must have at least as many ';' fields as the first line. A shorter row
-            // makes strArray3[index2] throw.
-            string[] strArray1 = GetLevelFromResources(level).TrimSplit('\n');
+            // makes fields[fieldIndex] throw.
+            string[] lines = GetLevelFromResources(level).TrimSplit('\n');
 
-            int num1 = strArray1.Length;
-            int length2 = strArray1[0].TrimSplit(';').Length;
-            string[,] strArray2 = new string[num1, length2];
-            for (int index1 = 0; index1 < num1; ++index1)
+            int lineCount = lines.Length;
+            int fieldCount = lines[0].TrimSplit(';').Length;
+            string[,] table = new string[lineCount, fieldCount];
+            for (int lineIndex = 0; lineIndex < lineCount; ++lineIndex)
             {
-                string[] strArray3 = strArray1[index1].TrimSplit(';');
-                for (int index2 = 0; index2 < length2; ++index2)
+                string[] fields = lines[lineIndex].TrimSplit(';');
+                for (int fieldIndex = 0; fieldIndex < fieldCount; ++fieldIndex)
                 {
                     //如果这个字符串有意义，那把它放下来
-                    if (!string.IsNullOrEmpty(strArray3[index2]))
+                    if (!string.IsNullOrEmpty(fields[fieldIndex]))
                     {
                         // Empty fields become string.Empty instead of null, so the Trim calls in
                         // the row parsers never meet null.
-                        strArray2[index1, index2] = strArray3[index2];
+                        table[lineIndex, fieldIndex] = fields[fieldIndex];
                     }
                     else
                     {
                         //如果没有，置为空字符串
-                        strArray2[index1, index2] = string.Empty;
+                        table[lineIndex, fieldIndex] = string.Empty;
                     }
 
                 }
 
             }
-            return strArray2;
+            return table;
         }
         /// <summary>
         /// 从资源加载关卡数据
