@@ -241,44 +241,44 @@ namespace BumpBall
 
                 if (!string.IsNullOrEmpty(data[j, i].Trim()))
                 {
-                    string[] strArray1 = data[j, i].TrimSplit('@');
-                    string[] strArray2 = strArray1[0].TrimSplit('|');
-                    for (int k = 0; k < strArray1.Length; k++)
+                    string[] parts = data[j, i].TrimSplit('@');
+                    string[] args = parts[0].TrimSplit('|');
+                    for (int k = 0; k < parts.Length; k++)
                     {
-                        Debug.Log(j + "----参数---" + strArray1[k]);
+                        Debug.Log(j + "----参数---" + parts[k]);
                     }
 
 
                     // Needs at least two characters. The second is compared with the second
                     // character of the header cell data[0,0] to decide friend or enemy.
-                    char p1 = strArray2[0][0];
-                    char p2 = strArray2[0][1];
+                    char shapeCode = args[0][0];
+                    char colorCode = args[0][1];
 
-                    int shape = getShapeIndex(p1);
-                    int type = (p2 == data[0, 0][1]) ? 0 : 1;
+                    int shape = getShapeIndex(shapeCode);
+                    int type = (colorCode == data[0, 0][1]) ? 0 : 1;
                     Vector3 scale = Vector3.one;
-                    string[] strArray3 = strArray2[1].TrimSplit('x');
+                    string[] scaleParts = args[1].TrimSplit('x');
 
 
-                    Debug.Log("----------strArray3[0]-----------" + strArray3[0]);
+                    Debug.Log("----------strArray3[0]-----------" + scaleParts[0]);
                     // A scale field containing '+' causes the whole cell to be skipped. Nothing is
                     // spawned for it.
-                    if (!strArray3[0].Contains("+"))
+                    if (!scaleParts[0].Contains("+"))
                     {
-                        if (!string.IsNullOrEmpty(strArray3[0]))
+                        if (!string.IsNullOrEmpty(scaleParts[0]))
                         {
-                            scale.x = strArray3[0].ToInt("no additional info");
-                            scale.y = strArray3[1].ToInt("no additional info");
-                            scale.z = strArray3[2].ToInt("no additional info");
+                            scale.x = scaleParts[0].ToInt("no additional info");
+                            scale.y = scaleParts[1].ToInt("no additional info");
+                            scale.z = scaleParts[2].ToInt("no additional info");
                         }
 
                         // Same grid mapping as the v1 path: column i and row j become one step
                         // apart, with row 1 at startPos_y.
                         Vector3 pos = new Vector3(startPos_x + (i - offset - 1.5f) * step, startPos_y - step * (j - 1), 3.5f);
                         float rot = 0.0f;
-                        if (!string.IsNullOrEmpty(strArray2[2]))
+                        if (!string.IsNullOrEmpty(args[2]))
                         {
-                            rot = strArray2[2].ToInt("no additional info");
+                            rot = args[2].ToInt("no additional info");
                         }
                         GameObject newObj = Instantiate(obstacles[shape], pos, transform.rotation, transform);
 
@@ -310,9 +310,9 @@ namespace BumpBall
 
                             // More than six '@' parts would overrun motionElements. Missing parts
                             // stay 0.
-                            for (int k = 1; k < strArray1.Length; k++)
+                            for (int k = 1; k < parts.Length; k++)
                             {
-                                motionElements[k - 1] = strArray1[k].ToInt("no additional info");
+                                motionElements[k - 1] = parts[k].ToInt("no additional info");
                             }
 
                             newObj.GetComponentInChildren<Obstacle>().SetMotionElements(
@@ -341,8 +341,8 @@ namespace BumpBall
 
                 if (!string.IsNullOrEmpty(data[j, i].Trim()))
                 {
-                    string[] strArray1 = data[j, i].TrimSplit('@');
-                    string[] args = strArray1[0].TrimSplit('|');
+                    string[] parts = data[j, i].TrimSplit('@');
+                    string[] args = parts[0].TrimSplit('|');
 
                     // An empty shape or a color of "-1" marks an unused cell. These cells are
                     // skipped before any field past index 1 is read.
@@ -410,9 +410,9 @@ namespace BumpBall
                             ob.setRotation(rotation);
                             ob.setScale(scale);
                             ob.setDisplacement(displacement);
-                            if (strArray1.Length > 1)
+                            if (parts.Length > 1)
                             {//动态障碍
-                                string[] dynamic = strArray1[1].TrimSplit('|');//障碍若为动态的，则将动态参数分离
+                                string[] dynamic = parts[1].TrimSplit('|');//障碍若为动态的，则将动态参数分离
                                 float entryTime = dynamic[0].ToFloat("entryTime of L: " + levelNumber);//进入时间
                                 int directionXY = dynamic[1].ToInt("directionXY of L: " + levelNumber);//xy方向
                                 int directionZ = dynamic[2].ToInt("directionZ of L:" + levelNumber);//z方向
@@ -464,9 +464,9 @@ namespace BumpBall
                                     ob.setRotation(rotation);
                                     ob.setScale(scale);
                                     ob.setDisplacement(displacement);
-                                    if (strArray1.Length > 1)
+                                    if (parts.Length > 1)
                                     {//动态障碍
-                                        string[] dynamic = strArray1[1].TrimSplit('|');//障碍若为动态的，则将动态参数分离
+                                        string[] dynamic = parts[1].TrimSplit('|');//障碍若为动态的，则将动态参数分离
                                         float entryTime = dynamic[0].ToFloat("entryTime of L: " + levelNumber);//进入时间
                                         int directionXY = dynamic[1].ToInt("directionXY of L:" + levelNumber);//xy方向
                                         int directionZ = dynamic[2].ToInt("directionZ of L: " + levelNumber);//z方向
@@ -504,8 +504,8 @@ namespace BumpBall
                 if (!string.IsNullOrEmpty(data[j, i].Trim()))//data数据字段有障碍物需求
                 {
 
-                    string[] strArray1 = data[j, i].TrimSplit('@');//障碍若为动态的，可以这样分离，1用来生成，2用来做其他工作
-                    string[] args = strArray1[0].TrimSplit('|');//碍物的基本生成字段
+                    string[] parts = data[j, i].TrimSplit('@');//障碍若为动态的，可以这样分离，1用来生成，2用来做其他工作
+                    string[] args = parts[0].TrimSplit('|');//碍物的基本生成字段
 
                     if (args[0] == string.Empty || args[1] == "-1")
                     {
@@ -565,9 +565,9 @@ namespace BumpBall
                             ob.setDisplacement(displacement);
                             // Only the first '@' part is used. dynamic must have all nine fields,
                             // or indexing throws.
-                            if (strArray1.Length > 1)
+                            if (parts.Length > 1)
                             {//动态障碍
-                                string[] dynamic = strArray1[1].TrimSplit('|');//障碍若为动态的，则将动态参数分离
+                                string[] dynamic = parts[1].TrimSplit('|');//障碍若为动态的，则将动态参数分离
                                 float entryTime = dynamic[0].ToFloat("entryTime: " + levelNumber);//进入时间
                                 int directionXY = dynamic[1].ToInt("directionXY: " + levelNumber);//xy方向
                                 int directionZ = dynamic[2].ToInt("directionZ: " + levelNumber);//z方向
@@ -618,9 +618,9 @@ namespace BumpBall
                                     ob.setRotation(rotation);
                                     ob.setScale(scale);
                                     ob.setDisplacement(displacement);
-                                    if (strArray1.Length > 1)
+                                    if (parts.Length > 1)
                                     {//动态障碍
-                                        string[] dynamic = strArray1[1].TrimSplit('|');//障碍若为动态的，则将动态参数分离
+                                        string[] dynamic = parts[1].TrimSplit('|');//障碍若为动态的，则将动态参数分离
                                         float entryTime = dynamic[0].ToFloat("entryTime : " + levelNumber);//进入时间
                                         int directionXY = dynamic[1].ToInt("directionXY" + levelNumber);//xy方向
                                         int directionZ = dynamic[2].ToInt("directionZ  " + levelNumber);//z方向
