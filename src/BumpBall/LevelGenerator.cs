@@ -751,8 +751,8 @@ namespace BumpBall
             {
                 // Resources.Load returns null for a missing asset, and reading .text then throws.
                 // That is caught and reported as the missing level text.
-                var w = Resources.Load(path, typeof(TextAsset)) as TextAsset;
-                return w.text;
+                var textAsset = Resources.Load(path, typeof(TextAsset)) as TextAsset;
+                return textAsset.text;
             }
             catch (System.NullReferenceException ex)
             {
