@@ -91,9 +91,9 @@ namespace BumpBall
         {
             // Scale multiplies the prefab's own scale instead of replacing it, so calling this
             // twice compounds the size.
-            var size1 = transform.localScale;//障碍物的缩放值
+            var localScale = transform.localScale;//障碍物的缩放值
 
-            transform.localScale = new Vector3(size.x * size1.x, size.y * size1.y, size.z * size1.z);
+            transform.localScale = new Vector3(size.x * localScale.x, size.y * localScale.y, size.z * localScale.z);
             if (rigid != null)
             {
                 // Mass grows with the square root of the volume factor. A scale of (2, 2, 2) gives
