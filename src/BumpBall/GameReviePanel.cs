@@ -150,17 +150,17 @@ namespace BumpBall
                 Movement.mInstance.HideReviveEffect();
             });
         }
-        private int t = 0;
+        private int fixedStepCount = 0;
         /// <summary>
         /// Counts physics steps: after 51 steps one second is taken off the countdown. At the
         /// default 0.02 s step that is about 1.02 s.
         /// </summary>
         private void FixedUpdate()
         {
-            t++;
-            if (t > 50)
+            fixedStepCount++;
+            if (fixedStepCount > 50)
             {
-                t = 0;
+                fixedStepCount = 0;
                 if (TimeCount > 0)
                 {
                     TimeCount--;
